@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class MusicButtonController : MonoBehaviour {
+	
+	private tk2dButton button;
+	
+	void Start () {
+		button.ButtonDownEvent += this.ButtonDown;
+	}
+	
+	void Update () 
+	{
+		
+	}
+	
+	public void ButtonDown(tk2dButton button){	
+
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class OrbController : MonoBehaviour {
+
+	void Start () 
+	{
+	
+	}
+	
+	void Update () 
+	{
+	
+	}
+}
