@@ -9,7 +9,7 @@ public abstract class AbstractBonusController : AbstractItemController
 
 	protected void Awake()
 	{
-		if (GameManager.GameType == LevelDef.GameType.SEQUENTIAL && GameManager.Level.CollectType == LevelDef.Collect.ALL_ITEMS)
+		if (GameManager.GameType == GameManager.Type.TYPE_LEVEL && GameManager.Level.CollectType == LevelDef.Collect.ALL_ITEMS)
 		{
 			//no time to live
 			TimeToLive = GameContstants.DEFAULT_ITEM_LIVE_TIME * 200f;

@@ -40,7 +40,7 @@ public class BottleController : ItemInBubbleWithActionController {
 	
 	protected override void DoItemActionOnHud ()
 	{
-		if (GameManager.GameType == LevelDef.GameType.SEQUENTIAL && GameManager.Level.BeerOn)
+		if (GameManager.GameType == GameManager.Type.TYPE_LEVEL && GameManager.Level.BeerOn)
 		{
 		}
 		else

@@ -59,7 +59,7 @@ public class GameUtils
             return -1;
     }
 
-    public static GameObject FindChild(GameObject root, string childName, bool startWith)
+    public static GameObject FindChild(GameObject root, string childName, bool startWith = false)
     {
         GameObject toReturn = null;
         Transform[] childs = root.GetComponentsInChildren<Transform>();
@@ -143,7 +143,7 @@ public class GameUtils
         }
         else
         {
-            if (GameManager.Level.CollectType == LevelDef.Collect.RESCUE
+            if (GameManager.Level.CollectType == LevelDef.Collect.NONE
                 || GameManager.Level.CollectType == LevelDef.Collect.POINTS)
             {
                 show = false;

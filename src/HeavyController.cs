@@ -26,7 +26,7 @@ public class HeavyController : ItemInBubbleWithActionController
 
     protected override void DoItemActionOnHud()
     {
-        if (GameManager.GameType == GameManager.GameMode.STORY && GameManager.Level.HeavyOn)
+        if (GameManager.GameType == GameManager.Type.TYPE_LEVEL && GameManager.Level.HeavyOn)
         {
             return;
         }

@@ -123,7 +123,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener
             GameObject.Destroy(GameObject.Find("items_to_collect"));
             GameObject.Destroy(GameObject.Find("ninja_jumps_counter"));
         }
-        else if (GameManager.GameType == GameManager.Type.GAME_LEVEL)
+        else if (GameManager.GameType == GameManager.Type.TYPE_LEVEL)
         {
             GameObject.Destroy(GameObject.Find("life_value"));
             GameObject.Destroy(GameObject.Find("life"));
@@ -168,7 +168,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener
         pointsValueText.Commit();
         gravityLevelText.text = "D-" + GravityLevel;
         gravityLevelText.Commit();
-        if (GameManager.GameType == GameManager.Type.GAME_LEVEL)
+        if (GameManager.GameType == GameManager.Type.TYPE_LEVEL)
         {
             counterController.TimeLimit = GameManager.Level.TimeLimit;
             counterController.ResetCounter();
@@ -355,7 +355,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener
     {
         foreach (ItemInBubbleWithActionController item in registertedItems)
         {
-            if (item.itemType == ItemInBubbleWithActionController.ItemType.LANTHERN_BONUS)
+            if (item.itemType == ItemInBubbleWithActionController.ItemType.LANTERN)
             {
                 return (LanternBonusController)item;
             }

@@ -13,7 +13,7 @@ public class ItemsToCollectController : MonoBehaviour
     {
         itemsToCollectText = GetComponentInChildren<tk2dTextMesh>();
 
-        if (GameManager.GameType == GameManager.Type.GAME_LEVEL)
+        if (GameManager.GameType == GameManager.Type.TYPE_LEVEL)
         {
             ResetItemsToCollect();
         }

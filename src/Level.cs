@@ -224,7 +224,7 @@ public class Level
 	}
 
     /// <summary>
-    /// Starts at one star and upgrades it by the level's criteria. For JUMPS and TIME, lower is
+    /// Starts at one star and upgrades it by the level's criteria. For JUMPS and SECONDS, lower is
     /// better: at most S3 gives three stars, at most S2 gives two, and more gives one. For POINTS,
     /// higher is better: above S3 gives three and above S2 gives two. Any other criteria keeps one
     /// star.
@@ -269,7 +269,7 @@ public class Level
                 stars = 3;
             }
         }
-        else if (CriteriaType == LevelDef.Criteria.TIME)
+        else if (CriteriaType == LevelDef.Criteria.SECONDS)
         {
             // For example, with S2 = 60 and S3 = 30, 45 seconds gives two stars, 30 gives three
             // and 61 gives one.

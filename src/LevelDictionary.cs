@@ -17,7 +17,7 @@ public class LevelDictionary
 	public static Level GetLevel(int LevelNum, GameUtils.EpisodeType episodeType)
 	{
 		int num = 1;
-		if(episodeType == GameUtils.EpisodeType.CAVE){
+		if(episodeType == GameUtils.EpisodeType.VILLAGE){
 			num = LevelNum;
 		}
 		else if(episodeType == GameUtils.EpisodeType.FOREST){

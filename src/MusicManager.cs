@@ -56,7 +56,7 @@ public class MusicManager : MonoBehaviour {
         }
     }
     
-    public void PlayMenuSound(MenuSoundType soundType, float volume) {
+    public void PlayMenuSound(MenuSoundType soundType, float volume = 1f) {
         if ( !PersistentManager.SOUND_ENABLED) {
             return;
         }

@@ -98,7 +98,7 @@ public class NinjaManager : MonoBehaviour {
 		
 		if (GameManager.GameType == GameManager.Type.TYPE_ENDLESS) {
 			this.transform.position = new Vector3(GScreen.width / 2, GScreen.height / 2, 130f);
-		} else if (GameManager.SteerMode == GameManager.Steer.TAP) {
+		} else if (GameManager.SteerMode == GameManager.Steer.TOUCH) {
 			//position on zero level
 			this.transform.position = new Vector3(GScreen.width / 2, 151f, 130f);
 		} else if (GameManager.SteerMode == GameManager.Steer.PADDLE) {
@@ -110,7 +110,7 @@ public class NinjaManager : MonoBehaviour {
 		}
 		
 		//adding phys material for campaign
-		if (GameManager.GameType == GameManager.Type.TYPE_CAMPAIGN) {
+		if (GameManager.GameType == GameManager.Type.TYPE_LEVEL) {
 			SphereCollider ninjaCollider = this.GetComponent<Collider>() as SphereCollider;
 			ninjaMaterial = ninjaCollider.material;
 			ninjaCollider.material = null;
@@ -218,7 +218,7 @@ public class NinjaManager : MonoBehaviour {
 		}
 		
 		//adding material for first tap and drag ninja with acceleration vector
-		if (noMaterial && GameManager.SteerMode == GameManager.Steer.TAP) {
+		if (noMaterial && GameManager.SteerMode == GameManager.Steer.TOUCH) {
 				float x = - Input.acceleration.x;
 				if (x > 0.0f) {
 					x = Mathf.Abs(x);
@@ -309,7 +309,7 @@ public class NinjaManager : MonoBehaviour {
 		//add animation of the puff stars
 		EmitPuffStars(false);
 		
-		if (GameManager.GameType == GameManager.Type.TYPE_CAMPAIGN) {
+		if (GameManager.GameType == GameManager.Type.TYPE_LEVEL) {
 			GameManager.Level.JumpNumber++;
 		}
 	}
@@ -401,7 +401,7 @@ public class NinjaManager : MonoBehaviour {
 			if (!noMaterial) {
 				//ninja hit a wall sound
 				MusicManager.GetInstance().PlayIngameSound(ingameMusic.GetClip(IngameMusicStore.IngameSoundType.LANTERN), 1.0f);	
-				if (GameManager.GameType == GameManager.Type.TYPE_CAMPAIGN) {
+				if (GameManager.GameType == GameManager.Type.TYPE_LEVEL) {
 					GameManager.Level.JumpNumber++;
 				}
 			}
@@ -471,7 +471,7 @@ public class NinjaManager : MonoBehaviour {
 	
 	private void EatBurgerTime() {
 		//according to testers 2 animations looked the same, going to use time strategy
-		if (GameManager.GameType == GameManager.Type.TYPE_ENDLESS || (GameManager.GameType == GameManager.Type.TYPE_CAMPAIGN && !GameManager.Level.BurgerOn)) {
+		if (GameManager.GameType == GameManager.Type.TYPE_ENDLESS || (GameManager.GameType == GameManager.Type.TYPE_LEVEL && !GameManager.Level.BurgerOn)) {
 			StartCoroutine(GetNormal(GameContstants.NINJA_GET_NORMAL_TIME));
 		}
 	}

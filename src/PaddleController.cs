@@ -92,7 +92,7 @@ public class PaddleController : MonoBehaviour, INinjaListener
 				return;
 			}
 			
-			if (GameManager.GameType == GameUtils.GameType.NORMAL_MODE)
+			if (GameManager.GameType == GameManager.Type.TYPE_LEVEL)
 			{
 				GameManager.Level.JumpNumber++;
 			}

@@ -75,7 +75,7 @@ public class PortingHelper {
             position = new Vector3(X_Proportional(325 + 80),Y_Proportional(1240), 0);
         }else if(type == ItemInBubbleWithActionController.ItemType.GRAVITY_OFF){
             position = new Vector3(X_Proportional(325 + 159),Y_Proportional(1240), 0);
-        }else if(type == ItemInBubbleWithActionController.ItemType.MAGNET){
+        }else if(type == ItemInBubbleWithActionController.ItemType.LANTERN){
             position = new Vector3(X_Proportional(325 + 234),Y_Proportional(1240), 0);
         }
         return position;

@@ -95,7 +95,7 @@ public class TouchController : MonoBehaviour
 			{
 				NinjaManager ninjaManager = raycasted.GetComponent<NinjaManager>();
 
-				if (GameManager.SteerMode == GameUtils.SteeringModes.ACCELERO_MODE)
+				if (GameManager.SteerMode == GameManager.Steer.TOUCH)
 				{
 					ninjaManager.Tapped(touch.position);
 				}

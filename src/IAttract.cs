@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IAttract
+{
+	void Attract(Vector3 ninjaPosition);
+}

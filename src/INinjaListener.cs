@@ -1,0 +1,10 @@
+public interface INinjaListener
+{
+	void NinjaHit();
+
+	void NinjaSpawned();
+
+	void NinjaImpaled();
+
+	void NinjaDestroyed();
+}

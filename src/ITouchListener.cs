@@ -1,0 +1,4 @@
+public interface ITouchListener
+{
+	void Touched(TouchController.TouchObject touch);
+}
