@@ -183,6 +183,11 @@ public class GameManager : MonoBehaviour, INinjaListener
 		this.ninjaListeners.AddLast(this.hudManager);
 		this.spawnManager = base.GetComponent<ItemSpawnManager>();
 		this.ninjaListeners.AddLast(this.spawnManager);
+		DragonEyesController dragonEyes = UnityEngine.Object.FindObjectOfType(typeof(DragonEyesController)) as DragonEyesController;
+		if (dragonEyes != null)
+		{
+			this.ninjaListeners.AddLast(dragonEyes);
+		}
 		this.pauseButton = GameObject.Find("pause");
 		GameUtils.AssignTargetToButtons(this.pauseButton, base.gameObject);
 		this.pauseMenu = GameObject.Find("pause_menu");

@@ -32,6 +32,8 @@ public class SplashManager : MonoBehaviour {
         //load levels based on xml
         LevelDictionary.LoadLevels(levelXml);
 
+        PersistentManager.SetupEndlessEpisodeLocks();
+
         // Prevent from Sleep
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         
