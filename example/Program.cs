@@ -50,10 +50,10 @@ public static class Program
 		splash.backgroundNormal = Blank("background");
 
 		GameObject music = new GameObject("music_manager");
-		music.AddComponent<AudioSource>();
+		AudioSource source = music.AddComponent<AudioSource>();
 		MusicManager musicManager = music.AddComponent<MusicManager>();
 		musicManager.whip = new AudioClip { name = "whip" };
-		musicManager.gameTheme = new AudioClip { name = "game_theme" };
+		musicManager.gameTheme = source.clip = new AudioClip { name = "game_theme" };
 	}
 
 	static GameObject Blank(string name)

@@ -14,9 +14,10 @@ static class Scenes
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".txt");
 	}
 
-	/// <summary>Runs the start's boot scene until it has loaded the main menu.</summary>
-	public static void Boot()
+	/// <summary>Runs the start's boot scene until it has loaded the main menu, built by the loader if one is given.</summary>
+	public static void Boot(Action<string> sceneLoader = null)
 	{
+		Application.sceneLoader = sceneLoader;
 		Engine.Load(Program.BuildBootScene);
 		StepUntil(() => Application.loadedLevelName == "main_menu", 10f);
 	}
@@ -49,6 +50,24 @@ static class Scenes
 		Tap(new Vector3(worldPoint.x - camera.x, worldPoint.y - camera.y, 0f));
 	}
 
+	/// <summary>What the scripts log while the action runs.</summary>
+	public static string Logged(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return log.ToString();
+	}
+
+	public static GameObject Prefab(string name, Action<GameObject> build)
+	{
+		GameObject prefab = Engine.Prefab(name);
+		build(prefab);
+		return prefab;
+	}
+
 	public static GameObject Child(GameObject parent, string name)
 	{
 		GameObject child = new GameObject(name);
@@ -56,9 +75,10 @@ static class Scenes
 		return child;
 	}
 
-	public static GameObject Button(GameObject parent, string name, GameObject target, string message)
+	public static GameObject Button(GameObject parent, string name, GameObject target, string message, float x = 0f, float y = 0f)
 	{
 		GameObject button = parent == null ? new GameObject(name) : Child(parent, name);
+		button.transform.localPosition = new Vector3(x, y, 0f);
 		button.AddComponent<BoxCollider>().size = new Vector3(100f, 60f, 1f);
 		tk2dButton tk2d = button.AddComponent<tk2dButton>();
 		tk2d.targetObject = target;
