@@ -53,6 +53,7 @@ namespace UnityEngine
 			loadedLevelName = string.Empty;
 			loadedLevel = 0;
 			platform = RuntimePlatform.Android;
+			systemLanguage = SystemLanguage.English;
 		}
 	}
 

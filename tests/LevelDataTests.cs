@@ -19,3 +19,57 @@ public class LevelDataTests
 			new object[] { second.SteerMode, second.HasSpikes, second.CollectType, second.SurviveType, second.FanActivationsNum, second.CountJumps, second.CriteriaType });
 	}
 }
+
+public class DataTests
+{
+	static TextAsset Data(string file)
+	{
+		return new TextAsset(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", file)));
+	}
+
+	[Fact]
+	public void LevelsXmlHoldsSixtyLevelsNumberedByEpisode()
+	{
+		LevelDictionary.LoadLevels(Data("levels.xml"));
+
+		Assert.Equal(25, LevelDictionary.GetLevel(5, GameUtils.EpisodeType.FOREST).LevelNum);
+		Assert.Equal(26, LevelDictionary.GetNextLevel(25, GameUtils.EpisodeType.FOREST).LevelNum);
+		Assert.Equal(1, LevelDictionary.GetLevel(1, GameUtils.EpisodeType.VILLAGE).LevelNum);
+		Assert.Equal(60, LevelDictionary.GetLevel(20, GameUtils.EpisodeType.VOLCANO).LevelNum);
+		Assert.Equal(LevelDef.Steer.PADDLE, LevelDictionary.GetLevel(2, GameUtils.EpisodeType.VILLAGE).SteerMode);
+		Assert.Equal(LevelDef.Collect.LANTERNS, LevelDictionary.GetLevel(6, GameUtils.EpisodeType.VOLCANO).CollectType);
+	}
+
+	[Fact]
+	public void StarsRateSecondsAndJumpsLowerIsBetterAndPointsHigherIsBetter()
+	{
+		Level level = new Level { S2 = 60f, S3 = 30f, CriteriaType = LevelDef.Criteria.SECONDS };
+		Assert.Equal(new[] { 1, 2, 3 }, new[] { level.CalculateStars(61f, 0f), level.CalculateStars(45f, 0f), level.CalculateStars(30f, 0f) });
+
+		level.CriteriaType = LevelDef.Criteria.JUMPS;
+		int[] stars = new int[3];
+		int[] jumps = { 61, 31, 30 };
+		for (int i = 0; i < 3; i++)
+		{
+			level.JumpNumber = jumps[i];
+			stars[i] = level.CalculateStars(0f, 0f);
+		}
+		Assert.Equal(new[] { 1, 2, 3 }, stars);
+
+		level = new Level { S2 = 100f, S3 = 200f, CriteriaType = LevelDef.Criteria.POINTS };
+		Assert.Equal(new[] { 1, 2, 3 }, new[] { level.CalculateStars(0f, 100f), level.CalculateStars(0f, 150f), level.CalculateStars(0f, 201f) });
+	}
+
+	[Fact]
+	public void TextsLoadInEnglishWhateverTheSystemLanguage()
+	{
+		Scenes.Reset();
+		Application.systemLanguage = SystemLanguage.Japanese;
+		LocaleManager.ResolveLocale();
+		LocaleManager.LoadTexts(Data("localization.xml"));
+
+		Assert.Equal("en", LocaleManager.LOCALE);
+		Assert.False(LocaleManager.NON_DEFAULT);
+		Assert.Equal("TAP THE NINJA TO JUMP", LocaleManager.GetText("tap_to_jump"));
+	}
+}
