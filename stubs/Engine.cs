@@ -27,13 +27,14 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>Builds a scene as the engine loads one: the objects' Awake runs once all are built.</summary>
+		/// <summary>Builds a scene as the engine loads one: the objects' Awake runs once all are built, and what they destroy is gone before any Start.</summary>
 		public static void Load(Action build)
 		{
 			loading = true;
 			try { build(); }
 			finally { loading = false; }
 			foreach (GameObject go in objects.ToArray()) Wake(go);
+			DestroyDue();
 		}
 
 		/// <summary>Steps one frame of the given length in seconds.</summary>
