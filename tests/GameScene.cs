@@ -241,11 +241,16 @@ static class GameScene
 	/// <summary>A gold bar that stands still, as the all-items patterns place them.</summary>
 	public static GameObject StaticGoldBar;
 
-	/// <summary>Boots the game and loads a game level, as the tutorial or campaign selection does.</summary>
-	public static void Load(string level)
+	/// <summary>Boots the game with the game levels' scenes to load.</summary>
+	public static void Boot()
 	{
 		Scenes.Reset();
 		Scenes.Boot(name => { if (name.EndsWith("_game")) Build(name); });
+	}
+
+	/// <summary>Loads a game level, as the tutorial or campaign selection does.</summary>
+	public static void Load(string level)
+	{
 		Application.LoadLevel(level);
 		Engine.Step(Scenes.Frame);
 	}
