@@ -80,6 +80,9 @@ static class GameScene
 		Scenes.Text(jumps, "jumps_text");
 		jumps.AddComponent<JumpCounterController>();
 		Scenes.Text(Scenes.Child(hud, "new_episode_unlocked"), "new_episode_unlocked_text");
+		GameObject eyes = new GameObject("dragon_eyes");
+		eyes.transform.position = new Vector3(100f, 700f, 50f);
+		eyes.AddComponent<DragonEyesController>();
 
 		Scenes.Button(null, "pause", null, "PauseGame").transform.position = new Vector3(440f, 760f, 0f);
 		Menu("pause_menu", "ResumeGame", "GoToMenu");
@@ -267,6 +270,30 @@ static class GameScene
 		Engine.Step(Scenes.Frame);
 		return Ninja;
 	}
+
+	/// <summary>Where the ninja is held: above the spikes and below where items spawn, so that nothing reaches him unasked.</summary>
+	public static readonly Vector3 Spot = new Vector3(240f, 150f, 130f);
+
+	/// <summary>Steps while holding the ninja, if he is alive, on the spot.</summary>
+	public static void Stay(float seconds)
+	{
+		StayUntil(() => false, seconds);
+	}
+
+	public static bool StayUntil(Func<bool> done, float seconds)
+	{
+		return Scenes.StepUntil(() => { if (Ninja != null) Hold(Ninja, Spot); return done(); }, seconds);
+	}
+
+	/// <summary>Instantiates a prefab where the ninja is held, so that they overlap at the next fixed step.</summary>
+	public static GameObject Touch(GameObject prefab)
+	{
+		GameObject item = (GameObject)UnityEngine.Object.Instantiate(prefab, Spot, Quaternion.identity);
+		Stay(0.1f);
+		return item;
+	}
+
+	public static int Points { get { return Hud.Points + Hud.PointsToAppend; } }
 
 	/// <summary>Puts the ninja on a spot and stops him there, so that what he overlaps is up to the test.</summary>
 	public static void Hold(GameObject ninja, Vector3 position)

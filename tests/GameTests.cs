@@ -29,16 +29,16 @@ public class GameTests
 		GameObject ninja = StartEndless();
 		Assert.Equal(3, GameScene.Hud.Lifes);
 
-		GameScene.Hold(ninja, new Vector3(240f, 400f, 130f));
+		GameScene.Hold(ninja, GameScene.Spot);
 		float gravity = Physics.gravity.y, force = GameContstants.FORCE_VALUE_;
-		Scenes.Tap(new Vector3(260f, 400f, 0f));
+		Scenes.Tap(GameScene.Spot + new Vector3(20f, 0f, 0f));
 		Assert.True(ninja.rigidbody.velocity.y > 500f);
 		Assert.True(ninja.rigidbody.velocity.x < 0f);
 		Assert.Equal(gravity - GameContstants.GRAVITY_INCREMENT_VALUE, Physics.gravity.y);
 		Assert.Equal(force + GameContstants.FORCE_INCREMENT_VALUE, GameContstants.FORCE_VALUE_);
 
 		GameObject coin = null;
-		Assert.True(Scenes.StepUntil(() => { GameScene.Hold(ninja, new Vector3(240f, 600f, 130f)); coin = GameObject.FindWithTag("attractive"); return coin != null; }, 10f));
+		Assert.True(Scenes.StepUntil(() => { GameScene.Hold(ninja, GameScene.Spot); coin = GameObject.FindWithTag("attractive"); return coin != null; }, 10f));
 		int points = coin.GetComponent<CoinController>().CoinPoints, before = GameScene.Hud.Points + GameScene.Hud.PointsToAppend;
 		Engine.Step(Scenes.Frame);
 		GameScene.Hold(ninja, coin.transform.position);
