@@ -258,6 +258,19 @@ static class GameScene
 		Engine.Step(Scenes.Frame);
 	}
 
+	/// <summary>Boots and loads a campaign level's game scene, as campaign selection does; its intro menu shows.</summary>
+	public static GameObject StartLevel(int levelNum, GameUtils.EpisodeType episode, float timeLimit = 0f)
+	{
+		GameManager.GameType = GameManager.Type.TYPE_LEVEL;
+		Boot();
+		GameManager.Level = LevelDictionary.GetLevel(levelNum, episode);
+		if (timeLimit > 0f) GameManager.Level.TimeLimit = timeLimit;
+		GameManager.Level.Episode = episode;
+		Load(episode == GameUtils.EpisodeType.VILLAGE ? "village_game" : episode == GameUtils.EpisodeType.FOREST ? "forrest_game" : "volcano_game");
+		Scenes.Step(0.6f);
+		return GameObject.Find("level_intro(Clone)");
+	}
+
 	public static GameManager Manager { get { return GameObject.Find("game_manager").GetComponent<GameManager>(); } }
 	public static HudManager Hud { get { return GameObject.Find("game_hud").GetComponent<HudManager>(); } }
 	public static ItemSpawnManager Spawner { get { return GameObject.Find("game_manager").GetComponent<ItemSpawnManager>(); } }
@@ -298,6 +311,7 @@ static class GameScene
 	/// <summary>Puts the ninja on a spot and stops him there, so that what he overlaps is up to the test.</summary>
 	public static void Hold(GameObject ninja, Vector3 position)
 	{
+		if (ninja == null) return;
 		ninja.transform.position = position;
 		ninja.rigidbody.velocity = Vector3.zero;
 	}

@@ -96,18 +96,6 @@ public class GameTests
 		Assert.NotNull(GameScene.WaitForNinja());
 	}
 
-	static GameObject StartLevel(int levelNum, GameUtils.EpisodeType episode, float timeLimit = 0f)
-	{
-		GameManager.GameType = GameManager.Type.TYPE_LEVEL;
-		GameScene.Boot();
-		GameManager.Level = LevelDictionary.GetLevel(levelNum, episode);
-		if (timeLimit > 0f) GameManager.Level.TimeLimit = timeLimit;
-		GameManager.Level.Episode = episode;
-		GameScene.Load(episode == GameUtils.EpisodeType.VILLAGE ? "village_game" : episode == GameUtils.EpisodeType.FOREST ? "forrest_game" : "volcano_game");
-		Scenes.Step(0.6f);
-		return GameObject.Find("level_intro(Clone)");
-	}
-
 	static void Collect(GameObject prefab, int count)
 	{
 		GameObject ninja = GameScene.Ninja;
@@ -129,7 +117,7 @@ public class GameTests
 	[Fact]
 	public void CampaignLevelShowsItsGoalsIsWonByCollectingAndSavesStars()
 	{
-		GameObject intro = StartLevel(1, GameUtils.EpisodeType.VILLAGE);
+		GameObject intro = GameScene.StartLevel(1, GameUtils.EpisodeType.VILLAGE);
 		Assert.Equal("10", GameUtils.FindChild(intro, "collect_item_value").GetComponent<tk2dTextMesh>().text);
 		Assert.Null(GameUtils.FindChild(intro, "coin_silver"));
 		Assert.NotNull(GameUtils.FindChild(intro, "coin_bronze"));
@@ -160,7 +148,7 @@ public class GameTests
 	[Fact]
 	public void CampaignLevelIsLostWhenTimeRunsOutAndCanBeReplayed()
 	{
-		StartLevel(3, GameUtils.EpisodeType.VILLAGE, 3f);
+		GameScene.StartLevel(3, GameUtils.EpisodeType.VILLAGE, 3f);
 		Scenes.TapAt(GameObject.Find("btn_play").transform.position);
 		GameObject ninja = Hovering(240f, 400f);
 		Assert.True(Scenes.StepUntil(() => { if (ninja != null) GameScene.Hold(ninja, new Vector3(240f, 400f, 130f)); return GameObject.Find("level_end(Clone)") != null; }, 5f));
@@ -179,7 +167,7 @@ public class GameTests
 	[Fact]
 	public void WinningLevelTwentyOpensTheForestInCampaignSelection()
 	{
-		StartLevel(20, GameUtils.EpisodeType.VILLAGE);
+		GameScene.StartLevel(20, GameUtils.EpisodeType.VILLAGE);
 		GameManager.Level.ValuesToCollect = 10;
 		Scenes.TapAt(GameObject.Find("btn_play").transform.position);
 		Hovering(240f, 400f);
@@ -218,7 +206,7 @@ public class GameTests
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(321f, PersistentManager.GetBestValue(PersistentManager.ENDLESS_VILLAGE_BEST_SCORE_PARAM));
 
-		StartLevel(5, GameUtils.EpisodeType.FOREST);
+		GameScene.StartLevel(5, GameUtils.EpisodeType.FOREST);
 		CampaignSelectionManager.episodeOnFocus = GameUtils.EpisodeType.VILLAGE;
 		GameScene.Manager.GoToMenu();
 		Engine.Step(Scenes.Frame);
@@ -254,7 +242,7 @@ public class GameTests
 		Vector3 drunk = Bounce(ninja, paddle, 40f);
 		Assert.True(drunk.y > 0f && drunk.x < 0f);
 
-		StartLevel(2, GameUtils.EpisodeType.VILLAGE);
+		GameScene.StartLevel(2, GameUtils.EpisodeType.VILLAGE);
 		Scenes.TapAt(GameObject.Find("btn_play").transform.position);
 		ninja = Hovering(240f, 400f);
 		ninja.GetComponent<NinjaManager>().noMaterial = false;

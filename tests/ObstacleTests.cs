@@ -1,0 +1,138 @@
+using UnityEngine;
+using Xunit;
+
+public class ObstacleTests
+{
+	static GameObject StartEndless()
+	{
+		GameManager.GameType = GameManager.Type.TYPE_ENDLESS;
+		GameManager.SteerMode = GameManager.Steer.TOUCH;
+		GameScene.Boot();
+		GameScene.Load("village_game");
+		GameObject ninja = GameScene.WaitForNinja();
+		GameScene.Stay(0.1f);
+		return ninja;
+	}
+
+	static GameObject PlayLevel(int levelNum, GameUtils.EpisodeType episode)
+	{
+		GameScene.StartLevel(levelNum, episode);
+		Scenes.TapAt(GameObject.Find("btn_play").transform.position);
+		GameObject ninja = GameScene.WaitForNinja();
+		GameScene.Stay(0.1f);
+		return ninja;
+	}
+
+	/// <summary>The ninja leaves what he touches and comes back onto it, a hit each time.</summary>
+	static void Hit(GameObject target, int times)
+	{
+		for (int i = 0; i < times && GameScene.Ninja != null; i++)
+		{
+			GameScene.Stay(0.1f);
+			GameObject ninja = GameScene.Ninja;
+			Scenes.StepUntil(() => { GameScene.Hold(ninja, new Vector3(target.transform.position.x, target.transform.position.y, 130f)); return false; }, 0.1f);
+		}
+	}
+
+	[Fact]
+	public void FanOpensATunnelThatPushesTheNinjaInsideItsBandAndCloses()
+	{
+		GameObject ninja = StartEndless();
+		GameScene.Touch(GameScene.Spawner.fanPrefab);
+		GameObject tunnel = GameObject.Find("air_tunnel(Clone)");
+		AirTunnelController controller = tunnel.GetComponent<AirTunnelController>();
+		GameScene.Stay(0.5f);
+		Assert.NotNull(GameObject.Find("air_trail(Clone)"));
+
+		float band = (controller.UpperY + controller.LowerY) / 2f;
+		Scenes.StepUntil(() => { GameScene.Hold(ninja, new Vector3(240f, band, 130f)); return false; }, 0.1f);
+		Assert.True(Mathf.Abs(Physics.gravity.x) >= 1000f);
+		GameScene.Stay(0.1f);
+		Assert.Equal(0f, Physics.gravity.x);
+
+		GameScene.Stay(GameContstants.AIR_TUNNEL_TIME + 1.2f);
+		Assert.True(tunnel == null);
+		Assert.Null(GameObject.Find("air_trail(Clone)"));
+	}
+
+	[Fact]
+	public void FansCountInASurviveFansLevel()
+	{
+		PlayLevel(1, GameUtils.EpisodeType.FOREST);
+		for (int fan = 1; fan <= 2; fan++)
+		{
+			GameScene.Touch(GameScene.Spawner.fanPrefab);
+			GameScene.Stay(GameContstants.AIR_TUNNEL_TIME + 0.2f);
+			Assert.Equal(fan, GameManager.Level.ValuesCollected);
+		}
+		Scenes.Step(1f);
+		Assert.NotNull(GameUtils.FindChild(GameObject.Find("level_end(Clone)"), "success"));
+	}
+
+	[Fact]
+	public void ShurikenFliesInBehindItsMarkStandsLeavesAndKills()
+	{
+		StartEndless();
+		GameObject shuriken = (GameObject)Object.Instantiate(GameScene.Spawner.shurikenPrefab);
+		GameObject mark = GameObject.Find("exclamation_mark(Clone)");
+		Assert.NotNull(mark);
+		GameScene.Stay(GameContstants.SHIRIKEN_ENTER_TIME + 0.2f);
+		Assert.True(mark == null);
+		Vector3 standing = shuriken.transform.position;
+		Assert.True(standing.x > 0f && standing.x < GScreen.width && standing.y > 0f && standing.y < GScreen.height);
+		GameScene.Stay(SpawnParams.SHURIKEN_LIVE_TIME - 0.5f);
+		Assert.Equal(standing, shuriken.transform.position);
+		GameScene.Stay(GameContstants.SHIRIKEN_LEAVE_TIME + 0.8f);
+		Assert.True(shuriken == null);
+
+		shuriken = (GameObject)Object.Instantiate(GameScene.Spawner.shurikenPrefab);
+		GameScene.Stay(GameContstants.SHIRIKEN_ENTER_TIME + 0.2f);
+		Hit(shuriken, 1);
+		Assert.Equal(2, GameScene.Hud.Lifes);
+		Assert.Null(GameScene.Ninja.collider);
+	}
+
+	[Fact]
+	public void MovingGoldBarTakesThreeHitsForThreeHundredPointsAndCountsInAGoldBarLevel()
+	{
+		PlayLevel(5, GameUtils.EpisodeType.FOREST);
+		GameObject bar = (GameObject)Object.Instantiate(GameScene.Spawner.goldBarPrefab);
+		GameScene.Stay(0.1f);
+		float start = bar.transform.position.x;
+		Assert.True(GameScene.StayUntil(() => Mathf.Abs(bar.transform.position.x - GScreen.width / 2f) < 150f, 12f));
+		int before = GameScene.Points;
+		Hit(bar, 2);
+		Assert.NotNull(bar);
+		Assert.True(bar.transform.position.x != start);
+		Hit(bar, 1);
+		Scenes.Step(0.5f);
+		Assert.True(bar == null);
+		Assert.Equal(before + 300, GameScene.Points);
+		Assert.Equal(1, GameManager.Level.ValuesCollected);
+		Assert.NotNull(GameUtils.FindChild(GameObject.Find("level_end(Clone)"), "success"));
+	}
+
+	[Fact]
+	public void StaticGoldBarTakesThreeHitsForThreeHundredPoints()
+	{
+		StartEndless();
+		GameObject bar = (GameObject)Object.Instantiate(GameScene.StaticGoldBar, new Vector3(240f, 400f, 132f), Quaternion.identity);
+		int before = GameScene.Points;
+		Hit(bar, 3);
+		Assert.Equal("^5HO, HO, HO!", GameObject.Find("combo_text(Clone)").GetComponent<ComboTextController>().ComboText);
+		GameScene.Stay(0.5f);
+		Assert.True(bar == null);
+		Assert.Equal(before + 300, GameScene.Points);
+	}
+
+	[Fact]
+	public void BrickPlatformCrossesTheScreenClinksAndIsRemoved()
+	{
+		StartEndless();
+		PersistentManager.SaveSound(1);
+		GameObject platform = (GameObject)Object.Instantiate(GameScene.Spawner.brickPlatform1Prefab);
+		GameScene.Stay(3f);
+		Assert.Contains("PlayOneShot lantern", Scenes.Logged(() => Hit(GameUtils.FindChild(platform, "brick_1"), 1)));
+		Assert.True(GameScene.StayUntil(() => platform == null, 25f));
+	}
+}
