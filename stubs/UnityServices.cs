@@ -7,10 +7,10 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { Android, LinuxPlayer }
+	public enum RuntimePlatform { Android }
 	public enum SystemLanguage { Chinese, English, Japanese, Korean }
 	public enum KeyCode { Escape }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended }
 
 	public class SleepTimeout
 	{
@@ -52,7 +52,6 @@ namespace UnityEngine
 			sceneLoader = null;
 			loadedLevelName = string.Empty;
 			loadedLevel = 0;
-			platform = RuntimePlatform.Android;
 			systemLanguage = SystemLanguage.English;
 		}
 	}

@@ -3,18 +3,10 @@ using Xunit;
 
 public class DecorationTests
 {
-	static void StartEndless()
-	{
-		GameManager.GameType = GameManager.Type.TYPE_ENDLESS;
-		GameManager.SteerMode = GameManager.Steer.TOUCH;
-		GameScene.Boot();
-		GameScene.Load("village_game");
-	}
-
 	[Fact]
 	public void CloudsDriftAcrossAndComeBackAtANewHeight()
 	{
-		StartEndless();
+		GameScene.StartEndless();
 		Scenes.Step(0.1f);
 		DecoMovingObjectController cloud = GameObject.Find("cloud(Clone)").GetComponent<DecoMovingObjectController>();
 		float height = cloud.ObjectY, x = cloud.transform.position.x;
@@ -29,7 +21,7 @@ public class DecorationTests
 	[Fact]
 	public void DragonEyesFollowTheNinjaAndReturnWhenHeIsGone()
 	{
-		StartEndless();
+		GameScene.StartEndless();
 		GameObject eyes = GameObject.Find("dragon_eyes");
 		Vector3 rest = eyes.transform.localPosition;
 		GameObject ninja = GameScene.WaitForNinja();
@@ -46,7 +38,7 @@ public class DecorationTests
 	[Fact]
 	public void DragonFlyFollowsItsPath()
 	{
-		StartEndless();
+		GameScene.StartEndless();
 		GameObject fly = null;
 		Engine.Load(() =>
 		{
@@ -106,7 +98,7 @@ public class DecorationTests
 	[Fact]
 	public void DemoButtonsSpinTheObjectAndReloadTheLevel()
 	{
-		StartEndless();
+		GameScene.StartEndless();
 		GameObject demo = null;
 		Engine.Load(() =>
 		{

@@ -258,6 +258,34 @@ static class GameScene
 		Engine.Step(Scenes.Frame);
 	}
 
+	/// <summary>Boots and loads the village's endless game, with the steering the tutorial leaves.</summary>
+	public static void StartEndless(GameManager.Steer steer = GameManager.Steer.TOUCH)
+	{
+		GameManager.GameType = GameManager.Type.TYPE_ENDLESS;
+		GameManager.SteerMode = steer;
+		Boot();
+		Load("village_game");
+	}
+
+	/// <summary>Waits for the ninja and holds him on the spot.</summary>
+	public static GameObject HeldNinja()
+	{
+		GameObject ninja = WaitForNinja();
+		Stay(0.1f);
+		return ninja;
+	}
+
+	/// <summary>The ninja leaves what he touches and comes back onto it (above it by as much as asked), a hit each time.</summary>
+	public static void Hit(GameObject target, int times, float above = 0f)
+	{
+		for (int i = 0; i < times && Ninja != null; i++)
+		{
+			Stay(0.1f);
+			GameObject ninja = Ninja;
+			Scenes.StepUntil(() => { Hold(ninja, target.transform.position + new Vector3(0f, above, 0f)); return false; }, 0.1f);
+		}
+	}
+
 	/// <summary>Boots and loads a campaign level's game scene, as campaign selection does; its intro menu shows.</summary>
 	public static GameObject StartLevel(int levelNum, GameUtils.EpisodeType episode, float timeLimit = 0f)
 	{

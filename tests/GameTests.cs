@@ -5,10 +5,7 @@ public class GameTests
 {
 	static GameObject StartEndless(GameManager.Steer steer = GameManager.Steer.TOUCH)
 	{
-		GameManager.GameType = GameManager.Type.TYPE_ENDLESS;
-		GameManager.SteerMode = steer;
-		GameScene.Boot();
-		GameScene.Load("village_game");
+		GameScene.StartEndless(steer);
 		return GameScene.WaitForNinja();
 	}
 

@@ -3,32 +3,9 @@ using Xunit;
 
 public class ItemTests
 {
-	static GameObject StartEndless(string level = "village_game")
-	{
-		GameManager.GameType = GameManager.Type.TYPE_ENDLESS;
-		GameManager.SteerMode = GameManager.Steer.TOUCH;
-		GameScene.Boot();
-		GameScene.Load(level);
-		GameObject ninja = GameScene.WaitForNinja();
-		GameScene.Stay(0.1f);
-		return ninja;
-	}
-
 	static GameObject Spawn(GameObject prefab, Vector3 position)
 	{
 		return (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
-	}
-
-	/// <summary>The ninja leaves what he touches and comes back onto it, a hit each time.</summary>
-	static void Hit(GameObject target, int times, float above = 0f)
-	{
-		GameObject ninja = GameScene.Ninja;
-		for (int i = 0; i < times; i++)
-		{
-			GameScene.Stay(0.1f);
-			Vector3 at = target.transform.position + new Vector3(0f, above, 0f);
-			Scenes.StepUntil(() => { GameScene.Hold(ninja, new Vector3(at.x, at.y, 130f)); return false; }, 0.1f);
-		}
 	}
 
 	static bool Showing(GameObject sprite) { return sprite.renderer.enabled; }
@@ -36,7 +13,8 @@ public class ItemTests
 	[Fact]
 	public void CoinsGiveTheirPointsWithAFlyingText()
 	{
-		StartEndless();
+		GameScene.StartEndless();
+		GameScene.HeldNinja();
 		ItemSpawnManager spawn = GameScene.Spawner;
 		GameObject[] coins = { spawn.coinBronzePrefab, spawn.coinSilverPrefab, spawn.coinGoldPrefab, spawn.diamondPrefab };
 		int[] points = { 1, 2, 5, 10 };
@@ -60,7 +38,8 @@ public class ItemTests
 	[Fact]
 	public void QuickCoinsMakeCombosWithBonusesGoldBarsAndBlooms()
 	{
-		StartEndless();
+		GameScene.StartEndless();
+		GameScene.HeldNinja();
 		int before = GameScene.Points;
 		Collect(3);
 		GameObject text = null;
@@ -86,7 +65,8 @@ public class ItemTests
 	[Fact]
 	public void PurseMakesCoinBloomsOfACentreCoinAndSixAround()
 	{
-		StartEndless();
+		GameScene.StartEndless();
+		GameScene.HeldNinja();
 		GameScene.Touch(GameScene.Spawner.pursePrefab);
 		Assert.True(GameScene.Spawner.CoinBloom);
 		GameObject bloomer = null;
@@ -94,7 +74,7 @@ public class ItemTests
 		Vector3 c = bloomer.transform.position;
 		Scenes.Step(0.2f);
 		Assert.True(bloomer == null);
-		Vector3[] places = { c, c + new Vector3(-60f, 0f), c + new Vector3(60f, 0f), c + new Vector3(-26.6f, 40f), c + new Vector3(26.6f, 40f), c + new Vector3(-26.6f, -40f), c + new Vector3(26.6f, -40f) };
+		Vector3[] places = { c, c + new Vector3(-60f, 0f, 0f), c + new Vector3(60f, 0f, 0f), c + new Vector3(-26.6f, 40f, 0f), c + new Vector3(26.6f, 40f, 0f), c + new Vector3(-26.6f, -40f, 0f), c + new Vector3(26.6f, -40f, 0f) };
 		foreach (Vector3 place in places)
 		{
 			RaycastHit hit;
@@ -106,7 +86,8 @@ public class ItemTests
 	[Fact]
 	public void MagnetPullsTheCoinsToTheNinja()
 	{
-		StartEndless();
+		GameScene.StartEndless();
+		GameScene.HeldNinja();
 		GameObject coin = Spawn(GameScene.Spawner.coinGoldPrefab, new Vector3(400f, 700f, 135f));
 		GameScene.Spawner.AddItem(coin);
 		GameScene.Stay(0.1f);
@@ -120,7 +101,8 @@ public class ItemTests
 	[Fact]
 	public void HeartAddsALifeAndFliesToTheLifeIcon()
 	{
-		StartEndless();
+		GameScene.StartEndless();
+		GameScene.HeldNinja();
 		GameObject heart = GameScene.Touch(GameScene.Spawner.heartPrefab);
 		Assert.Equal(4, GameScene.Hud.Lifes);
 		Assert.Equal("4", GameObject.Find("life_value").GetComponent<tk2dTextMesh>().text);
@@ -134,19 +116,20 @@ public class ItemTests
 	[Fact]
 	public void ArmorTakesFourSpikeHitsBeforeTheNinjaCanBeKilled()
 	{
-		GameObject ninja = StartEndless();
+		GameScene.StartEndless();
+		GameObject ninja = GameScene.HeldNinja();
 		GameScene.Touch(GameScene.Spawner.armorPrefab);
 		GameObject spikes = GameObject.Find("village_spikes");
 		string[] pieces = { "armlet_left", "armlet_right", "mask", "helmet" };
 		foreach (string piece in pieces)
 		{
 			Assert.NotNull(GameUtils.FindChild(ninja, piece));
-			Hit(spikes, 1, 80f);
+			GameScene.Hit(spikes, 1, 80f);
 			Assert.Null(GameUtils.FindChild(ninja, piece));
 			Assert.NotNull(ninja.collider);
 		}
 		Assert.Equal(3, GameScene.Hud.Lifes);
-		Hit(spikes, 1, 80f);
+		GameScene.Hit(spikes, 1, 80f);
 		Assert.Null(ninja.collider);
 		Assert.Equal(2, GameScene.Hud.Lifes);
 	}
@@ -154,7 +137,8 @@ public class ItemTests
 	[Fact]
 	public void BurgerMakesTheNinjaGrowAndLaterShrinkBack()
 	{
-		GameObject ninja = StartEndless();
+		GameScene.StartEndless();
+		GameObject ninja = GameScene.HeldNinja();
 		GameScene.Touch(GameScene.Spawner.burgerPrefab);
 		GameScene.Stay(1.2f);
 		Assert.Equal(1.5f, ninja.transform.localScale.x, 2);
@@ -165,7 +149,8 @@ public class ItemTests
 	[Fact]
 	public void BeerMakesTheNinjaDrunkUntilItBlinksOut()
 	{
-		GameObject ninja = StartEndless();
+		GameScene.StartEndless();
+		GameObject ninja = GameScene.HeldNinja();
 		NinjaManager manager = ninja.GetComponent<NinjaManager>();
 		GameObject beer = GameScene.Touch(GameScene.Spawner.beerPrefab);
 		Assert.True(manager.Drunk);
@@ -183,7 +168,8 @@ public class ItemTests
 	[Fact]
 	public void GravityOffAndHeavyLastTheirTimeAndBeerAndGravityOffCancel()
 	{
-		GameObject ninja = StartEndless();
+		GameScene.StartEndless();
+		GameObject ninja = GameScene.HeldNinja();
 		NinjaManager manager = ninja.GetComponent<NinjaManager>();
 		Vector3 gravity = Physics.gravity;
 		GameScene.Touch(GameScene.Spawner.gravityOffPrefab);
@@ -208,7 +194,8 @@ public class ItemTests
 	[Fact]
 	public void LanternBonusPlacesLanternsWhereTappedAndTheyGivePoints()
 	{
-		StartEndless();
+		GameScene.StartEndless();
+		GameScene.HeldNinja();
 		GameObject bonus = Spawn(GameScene.Spawner.lanternBonusPrefab, GameScene.Spot);
 		bonus.GetComponent<LanternBonusController>().LanternNum = 3;
 		GameScene.Stay(1.7f);

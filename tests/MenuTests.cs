@@ -76,19 +76,20 @@ public class MenuTests
 	{
 		Scenes.Reset();
 		Scenes.Boot();
+		System.Action<string> choose = button =>
+		{
+			Engine.Load(BuildModeSelection);
+			Engine.Step(Scenes.Frame);
+			Scenes.TapAt(At(button));
+		};
 		GameManager.GameType = GameManager.Type.TYPE_ENDLESS;
-		Engine.Load(BuildModeSelection);
-		Engine.Step(Scenes.Frame);
-
-		Scenes.TapAt(At("campaign_button"));
+		choose("campaign_button");
 
 		Assert.Equal("campaign_selection", Application.loadedLevelName);
 		Assert.Equal(GameManager.Type.TYPE_LEVEL, GameManager.GameType);
 
 		GameManager.SteerMode = GameManager.Steer.TOUCH;
-		Engine.Load(BuildModeSelection);
-		Engine.Step(Scenes.Frame);
-		Scenes.TapAt(At("endless_button"));
+		choose("endless_button");
 
 		Assert.Equal("episode_selection", Application.loadedLevelName);
 		Assert.Equal(GameManager.Type.TYPE_ENDLESS, GameManager.GameType);

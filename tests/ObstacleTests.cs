@@ -3,41 +3,18 @@ using Xunit;
 
 public class ObstacleTests
 {
-	static GameObject StartEndless()
-	{
-		GameManager.GameType = GameManager.Type.TYPE_ENDLESS;
-		GameManager.SteerMode = GameManager.Steer.TOUCH;
-		GameScene.Boot();
-		GameScene.Load("village_game");
-		GameObject ninja = GameScene.WaitForNinja();
-		GameScene.Stay(0.1f);
-		return ninja;
-	}
-
 	static GameObject PlayLevel(int levelNum, GameUtils.EpisodeType episode)
 	{
 		GameScene.StartLevel(levelNum, episode);
 		Scenes.TapAt(GameObject.Find("btn_play").transform.position);
-		GameObject ninja = GameScene.WaitForNinja();
-		GameScene.Stay(0.1f);
-		return ninja;
-	}
-
-	/// <summary>The ninja leaves what he touches and comes back onto it, a hit each time.</summary>
-	static void Hit(GameObject target, int times)
-	{
-		for (int i = 0; i < times && GameScene.Ninja != null; i++)
-		{
-			GameScene.Stay(0.1f);
-			GameObject ninja = GameScene.Ninja;
-			Scenes.StepUntil(() => { GameScene.Hold(ninja, new Vector3(target.transform.position.x, target.transform.position.y, 130f)); return false; }, 0.1f);
-		}
+		return GameScene.HeldNinja();
 	}
 
 	[Fact]
 	public void FanOpensATunnelThatPushesTheNinjaInsideItsBandAndCloses()
 	{
-		GameObject ninja = StartEndless();
+		GameScene.StartEndless();
+		GameObject ninja = GameScene.HeldNinja();
 		GameScene.Touch(GameScene.Spawner.fanPrefab);
 		GameObject tunnel = GameObject.Find("air_tunnel(Clone)");
 		AirTunnelController controller = tunnel.GetComponent<AirTunnelController>();
@@ -72,7 +49,8 @@ public class ObstacleTests
 	[Fact]
 	public void ShurikenFliesInBehindItsMarkStandsLeavesAndKills()
 	{
-		StartEndless();
+		GameScene.StartEndless();
+		GameScene.HeldNinja();
 		GameObject shuriken = (GameObject)Object.Instantiate(GameScene.Spawner.shurikenPrefab);
 		GameObject mark = GameObject.Find("exclamation_mark(Clone)");
 		Assert.NotNull(mark);
@@ -87,7 +65,7 @@ public class ObstacleTests
 
 		shuriken = (GameObject)Object.Instantiate(GameScene.Spawner.shurikenPrefab);
 		GameScene.Stay(GameContstants.SHIRIKEN_ENTER_TIME + 0.2f);
-		Hit(shuriken, 1);
+		GameScene.Hit(shuriken, 1);
 		Assert.Equal(2, GameScene.Hud.Lifes);
 		Assert.Null(GameScene.Ninja.collider);
 	}
@@ -101,10 +79,10 @@ public class ObstacleTests
 		float start = bar.transform.position.x;
 		Assert.True(GameScene.StayUntil(() => Mathf.Abs(bar.transform.position.x - GScreen.width / 2f) < 150f, 12f));
 		int before = GameScene.Points;
-		Hit(bar, 2);
+		GameScene.Hit(bar, 2);
 		Assert.NotNull(bar);
 		Assert.True(bar.transform.position.x != start);
-		Hit(bar, 1);
+		GameScene.Hit(bar, 1);
 		Scenes.Step(0.5f);
 		Assert.True(bar == null);
 		Assert.Equal(before + 300, GameScene.Points);
@@ -115,10 +93,11 @@ public class ObstacleTests
 	[Fact]
 	public void StaticGoldBarTakesThreeHitsForThreeHundredPoints()
 	{
-		StartEndless();
+		GameScene.StartEndless();
+		GameScene.HeldNinja();
 		GameObject bar = (GameObject)Object.Instantiate(GameScene.StaticGoldBar, new Vector3(240f, 400f, 132f), Quaternion.identity);
 		int before = GameScene.Points;
-		Hit(bar, 3);
+		GameScene.Hit(bar, 3);
 		Assert.Equal("^5HO, HO, HO!", GameObject.Find("combo_text(Clone)").GetComponent<ComboTextController>().ComboText);
 		GameScene.Stay(0.5f);
 		Assert.True(bar == null);
@@ -128,11 +107,12 @@ public class ObstacleTests
 	[Fact]
 	public void BrickPlatformCrossesTheScreenClinksAndIsRemoved()
 	{
-		StartEndless();
+		GameScene.StartEndless();
+		GameScene.HeldNinja();
 		PersistentManager.SaveSound(1);
 		GameObject platform = (GameObject)Object.Instantiate(GameScene.Spawner.brickPlatform1Prefab);
 		GameScene.Stay(3f);
-		Assert.Contains("PlayOneShot lantern", Scenes.Logged(() => Hit(GameUtils.FindChild(platform, "brick_1"), 1)));
+		Assert.Contains("PlayOneShot lantern", Scenes.Logged(() => GameScene.Hit(GameUtils.FindChild(platform, "brick_1"), 1)));
 		Assert.True(GameScene.StayUntil(() => platform == null, 25f));
 	}
 }
