@@ -36,12 +36,12 @@ public class GameTests
 
 		GameObject coin = null;
 		Assert.True(Scenes.StepUntil(() => { GameScene.Hold(ninja, GameScene.Spot); coin = GameObject.FindWithTag("attractive"); return coin != null; }, 10f));
-		int points = coin.GetComponent<CoinController>().CoinPoints, before = GameScene.Hud.Points + GameScene.Hud.PointsToAppend;
-		Engine.Step(Scenes.Frame);
-		GameScene.Hold(ninja, coin.transform.position);
-		Engine.Step(Scenes.Frame);
+		int points = coin.GetComponent<CoinController>().CoinPoints, before = GameScene.Points;
+		iTween.Stop(coin);
+		coin.transform.position = GameScene.Spot;
+		GameScene.Stay(0.1f);
 		Assert.True(coin == null);
-		Assert.Equal(before + points, GameScene.Hud.Points + GameScene.Hud.PointsToAppend);
+		Assert.Equal(before + points, GameScene.Points);
 
 		DieOnTheSpikes();
 		Assert.Equal(2, GameScene.Hud.Lifes);
@@ -104,13 +104,6 @@ public class GameTests
 		}
 	}
 
-	static GameObject Hovering(float x, float y)
-	{
-		GameObject ninja = GameScene.WaitForNinja();
-		Scenes.StepUntil(() => { GameScene.Hold(ninja, new Vector3(x, y, 130f)); return false; }, 0.1f);
-		return ninja;
-	}
-
 	[Fact]
 	public void CampaignLevelShowsItsGoalsIsWonByCollectingAndSavesStars()
 	{
@@ -122,9 +115,9 @@ public class GameTests
 		Assert.Null(GameUtils.FindChild(intro, "spikes_on"));
 
 		Scenes.TapAt(GameObject.Find("btn_play").transform.position);
-		Hovering(240f, 400f);
+		GameScene.HeldNinja();
 		Assert.Equal(TipMenuController.Tip.TOUCH, GameObject.Find("tip_menu(Clone)").GetComponent<TipMenuController>().TipType);
-		Scenes.StepUntil(() => { GameScene.Hold(GameScene.Ninja, new Vector3(240f, 400f, 130f)); return false; }, 1.3f);
+		GameScene.Stay(1.3f);
 		Assert.Equal("00:01", Text("counter_text"));
 
 		Collect(GameScene.Spawner.coinBronzePrefab, 10);
@@ -147,8 +140,8 @@ public class GameTests
 	{
 		GameScene.StartLevel(3, GameUtils.EpisodeType.VILLAGE, 3f);
 		Scenes.TapAt(GameObject.Find("btn_play").transform.position);
-		GameObject ninja = Hovering(240f, 400f);
-		Assert.True(Scenes.StepUntil(() => { if (ninja != null) GameScene.Hold(ninja, new Vector3(240f, 400f, 130f)); return GameObject.Find("level_end(Clone)") != null; }, 5f));
+		GameObject ninja = GameScene.HeldNinja();
+		Assert.True(GameScene.StayUntil(() => GameObject.Find("level_end(Clone)") != null, 5f));
 		Scenes.Step(1f);
 		GameObject end = GameObject.Find("level_end(Clone)");
 		Assert.Null(GameUtils.FindChild(end, "btn_next_level_play"));
@@ -167,7 +160,7 @@ public class GameTests
 		GameScene.StartLevel(20, GameUtils.EpisodeType.VILLAGE);
 		GameManager.Level.ValuesToCollect = 10;
 		Scenes.TapAt(GameObject.Find("btn_play").transform.position);
-		Hovering(240f, 400f);
+		GameScene.HeldNinja();
 		Collect(GameScene.Spawner.diamondPrefab, 1);
 		Scenes.Step(4f);
 		Assert.Equal(1, PersistentManager.GetEpisodeLevelLocks(GameUtils.EpisodeType.FOREST));
@@ -241,7 +234,7 @@ public class GameTests
 
 		GameScene.StartLevel(2, GameUtils.EpisodeType.VILLAGE);
 		Scenes.TapAt(GameObject.Find("btn_play").transform.position);
-		ninja = Hovering(240f, 400f);
+		ninja = GameScene.HeldNinja();
 		ninja.GetComponent<NinjaManager>().noMaterial = false;
 		Bounce(ninja, GameObject.Find("paddle(Clone)"), 0f);
 		Assert.Equal(1, GameManager.Level.JumpNumber);

@@ -75,6 +75,7 @@ public class ObstacleTests
 	{
 		PlayLevel(5, GameUtils.EpisodeType.FOREST);
 		GameObject bar = (GameObject)Object.Instantiate(GameScene.Spawner.goldBarPrefab);
+		bar.GetComponent<GoldBarController>().ObjectY = 205f;
 		GameScene.Stay(0.1f);
 		float start = bar.transform.position.x;
 		Assert.True(GameScene.StayUntil(() => Mathf.Abs(bar.transform.position.x - GScreen.width / 2f) < 150f, 12f));
@@ -95,7 +96,7 @@ public class ObstacleTests
 	{
 		GameScene.StartEndless();
 		GameScene.HeldNinja();
-		GameObject bar = (GameObject)Object.Instantiate(GameScene.StaticGoldBar, new Vector3(240f, 400f, 132f), Quaternion.identity);
+		GameObject bar = (GameObject)Object.Instantiate(GameScene.StaticGoldBar, new Vector3(40f, 200f, 132f), Quaternion.identity);
 		int before = GameScene.Points;
 		GameScene.Hit(bar, 3);
 		Assert.Equal("^5HO, HO, HO!", GameObject.Find("combo_text(Clone)").GetComponent<ComboTextController>().ComboText);
