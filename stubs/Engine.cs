@@ -16,7 +16,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
 		static bool loading;
 		static double fixedTime;
-		internal static double time, realtime;
+		internal static double time;
 		internal static int frame;
 
 		/// <summary>An empty GameObject marked as a prefab: never found, updated, hit or woken; Instantiate clones it.</summary>
@@ -41,7 +41,6 @@ namespace UnityEngine
 		public static void Step(float seconds)
 		{
 			frame++;
-			realtime += seconds;
 			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			time += Time.deltaTime;
@@ -82,7 +81,7 @@ namespace UnityEngine
 			behaviours.Clear();
 			coroutines.Clear();
 			destroys.Clear();
-			time = realtime = fixedTime = 0;
+			time = fixedTime = 0;
 			Time.timeScale = 1f;
 			Time.fixedDeltaTime = 0.02f;
 			Time.deltaTime = Time.unscaledDeltaTime = 0f;
