@@ -584,17 +584,17 @@ public class LevelMenuManager : MonoBehaviour
     {
         if (this.jumpsToAppend > 0)
         {
-            float appendRemainder = this.jumpsToAppend - this.deltaScore;
+            float appendRemainder = this.jumpsToAppend - this.deltaJumps;
 
             if (appendRemainder < 0)
             {
-                this.jumps += this.deltaScore + appendRemainder;
+                this.jumps += this.deltaJumps + appendRemainder;
 
                 this.jumpsToAppend = 0;
             }
             else
             {
-                this.jumps += this.deltaScore;
+                this.jumps += this.deltaJumps;
                 this.jumpsToAppend = appendRemainder;
             }
 
@@ -610,17 +610,17 @@ public class LevelMenuManager : MonoBehaviour
     {
         if (this.secondsToAppend > 0)
         {
-            float appendRemainder = this.secondsToAppend - this.deltaScore;
+            float appendRemainder = this.secondsToAppend - this.deltaSeconds;
 
             if (appendRemainder < 0)
             {
-                this.seconds += this.deltaScore + appendRemainder;
+                this.seconds += this.deltaSeconds + appendRemainder;
 
                 this.secondsToAppend = 0;
             }
             else
             {
-                this.seconds += this.deltaScore;
+                this.seconds += this.deltaSeconds;
                 this.secondsToAppend = appendRemainder;
             }
 			

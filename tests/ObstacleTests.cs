@@ -36,6 +36,7 @@ public class ObstacleTests
 	public void FansCountInASurviveFansLevel()
 	{
 		PlayLevel(1, GameUtils.EpisodeType.FOREST);
+		Scenes.Tap(GameScene.Spot);
 		for (int fan = 1; fan <= 2; fan++)
 		{
 			GameScene.Touch(GameScene.Spawner.fanPrefab);
@@ -43,7 +44,11 @@ public class ObstacleTests
 			Assert.Equal(fan, GameManager.Level.ValuesCollected);
 		}
 		Scenes.Step(1f);
-		Assert.NotNull(GameUtils.FindChild(GameObject.Find("level_end(Clone)"), "success"));
+		GameObject end = GameObject.Find("level_end(Clone)");
+		Assert.NotNull(GameUtils.FindChild(end, "success"));
+		LevelResults saved = PersistentManager.GetLevelResults(GameUtils.EpisodeType.FOREST, 1);
+		Assert.Equal(new object[] { 0f, 1, "00:" + saved.Seconds, "1" }, new object[] { saved.Score, saved.Jumps,
+			GameUtils.FindChild(end, "time_value").GetComponent<tk2dTextMesh>().text, GameUtils.FindChild(end, "jumps_value").GetComponent<tk2dTextMesh>().text });
 	}
 
 	[Fact]
