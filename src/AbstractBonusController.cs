@@ -35,6 +35,11 @@ public abstract class AbstractBonusController : AbstractItemController
 	
 	protected void Update () 
 	{
+		CountTimeToLive ();
+	}
+
+	protected void CountTimeToLive ()
+	{
 		timeCounter += Time.deltaTime;
 				
 		if(timeCounter > TimeToLive && !collided)

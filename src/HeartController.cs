@@ -26,7 +26,7 @@ public class HeartController : ItemInBubbleController
             DoItemAction();
             iTween.Stop(gameObject);
             bubble.transform.parent = null;
-            Destroy(bubble);
+            bubble.GetComponent<BubbleController>().PlayBubbleAnimation();
             Vector3 v = GameObject.Find("life").transform.position;
             iTween.MoveTo(gameObject, iTween.Hash("x", v.x, "y", v.y, "z", 0, "time", 1, "easetype", iTween.EaseType.easeInOutQuint, "onComplete", "DestroyItem"));
         }

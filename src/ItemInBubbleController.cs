@@ -55,7 +55,7 @@ public abstract class ItemInBubbleController : AbstractBonusController
 			DoItemAction();	
 			
 			bubble.transform.parent = null;
-			Destroy(bubble);
+			bubble.GetComponent<BubbleController>().PlayBubbleAnimation();
 			
 			DestroyItem();
 		}
@@ -72,6 +72,7 @@ public abstract class ItemInBubbleController : AbstractBonusController
 
 	public void Update()
 	{
+		CountTimeToLive();
 		if (!collided)
 		{
 			//Rotates the bubble and the item inside to transmit floating effect

@@ -30,7 +30,7 @@ public abstract class ItemInBubbleWithActionController : ItemInBubbleController
 			DestroyCollider();
 			
 			bubble.transform.parent = null;
-			Destroy(bubble);
+			bubble.GetComponent<BubbleController>().PlayBubbleAnimation();
 			
 			iTween.Stop(base.gameObject);
 			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -67,6 +67,7 @@ public abstract class ItemInBubbleWithActionController : ItemInBubbleController
 	
 	public void Update()
 	{
+		CountTimeToLive();
 		if (this.itemType != ItemType.LANTERN && !collided)
 		{
 			//Rotates the bubble and the item inside to transmit floating effect 

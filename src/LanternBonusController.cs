@@ -71,7 +71,7 @@ public class LanternBonusController : ItemInBubbleWithActionController
             DestroyCollider();
             MusicManager.GetInstance().PlayIngameSound(ingameMusic.GetClip(IngameMusicStore.IngameSoundType.LANTERN), 1f);
             bubble.transform.parent = null;
-            Destroy(bubble);
+            bubble.GetComponent<BubbleController>().PlayBubbleAnimation();
             doAction = DoItemAction();
             if (doAction)
             {

@@ -437,11 +437,8 @@ public class NinjaManager : MonoBehaviour {
 	}
 	
 	public void SetHeavyWeight() {
-		//weight is mass * gravity
-		float weight = rigidbody.mass * Physics.gravity.y;
-		float newWeight = weight * 2;
-		float newMass = newWeight / Physics.gravity.y;
-		rigidbody.mass = newMass;
+		//weight is mass * gravity, so twice the weight is twice the mass, even with no gravity
+		rigidbody.mass = rigidbody.mass * 2;
 		Heavy = true;
 	}
 	

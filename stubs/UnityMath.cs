@@ -138,8 +138,8 @@ namespace UnityEngine
 	{
 		static readonly System.Random random = new System.Random();
 
-		/// <summary>An int from min up to, not including, max.</summary>
-		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
+		/// <summary>An int from min up to, not including, max; with max below min, from min down to, not including, max.</summary>
+		public static int Range(int min, int max) { return max < min ? random.Next(max + 1, min + 1) : max == min ? min : random.Next(min, max); }
 
 		/// <summary>A float from min to max, both included.</summary>
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }

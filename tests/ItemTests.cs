@@ -99,6 +99,37 @@ public class ItemTests
 	}
 
 	[Fact]
+	public void UntakenBubbleItemsVanishAfterTheirLiveTime()
+	{
+		GameScene.StartEndless();
+		GameScene.HeldNinja();
+		GameObject magnet = Spawn(GameScene.Spawner.magnetPrefab, new Vector3(100f, 400f, 130f));
+		GameObject beer = Spawn(GameScene.Spawner.beerPrefab, new Vector3(380f, 400f, 130f));
+		GameScene.Stay(SpawnParams.MAGNET_LIVE_TIME - 0.2f);
+		Assert.True(magnet != null);
+		GameScene.Stay(0.8f);
+		Assert.True(magnet == null && beer != null);
+		GameScene.Stay(GameContstants.DEFAULT_ITEM_LIVE_TIME - SpawnParams.MAGNET_LIVE_TIME);
+		Assert.True(beer == null);
+	}
+
+	[Fact]
+	public void TakenBubbleItemsLeaveTheirBubbleToBurst()
+	{
+		GameScene.StartEndless();
+		GameScene.HeldNinja();
+		ItemSpawnManager spawn = GameScene.Spawner;
+		foreach (GameObject prefab in new[] { spawn.magnetPrefab, spawn.beerPrefab, spawn.heartPrefab })
+		{
+			GameObject bubble = GameUtils.FindChild(Spawn(prefab, GameScene.Spot), "bubble(Clone)");
+			GameScene.Stay(0.1f);
+			Assert.True(bubble != null && bubble.transform.parent == null);
+			GameScene.Stay(0.2f);
+			Assert.True(bubble == null);
+		}
+	}
+
+	[Fact]
 	public void HeartAddsALifeAndFliesToTheLifeIcon()
 	{
 		GameScene.StartEndless();
@@ -174,11 +205,12 @@ public class ItemTests
 		Vector3 gravity = Physics.gravity;
 		GameScene.Touch(GameScene.Spawner.gravityOffPrefab);
 		Assert.Equal(Vector3.zero, Physics.gravity);
-		GameScene.Stay(GameContstants.GRAVITY_OFF_TIME + 2f);
-		Assert.Equal(gravity, Physics.gravity);
 		GameScene.Touch(GameScene.Spawner.heavyPrefab);
 		Assert.Equal(2f * GameContstants.NINJA_MASS, ninja.rigidbody.mass);
-		GameScene.Stay(GameContstants.HEAVY_WEIGHT_TIME + 2f);
+		Scenes.Tap(GameScene.Spot);
+		Assert.True(ninja.rigidbody.velocity.y > 0f);
+		GameScene.Stay(System.Math.Max(GameContstants.GRAVITY_OFF_TIME, GameContstants.HEAVY_WEIGHT_TIME) + 2f);
+		Assert.Equal(gravity, Physics.gravity);
 		Assert.Equal(GameContstants.NINJA_MASS, ninja.rigidbody.mass);
 
 		GameObject beer = GameScene.Touch(GameScene.Spawner.beerPrefab);
@@ -201,6 +233,8 @@ public class ItemTests
 		GameScene.Stay(1.7f);
 		Assert.True((bonus.transform.position - PortingHelper.GetHudPosition(ItemInBubbleWithActionController.ItemType.LANTERN)).magnitude < 1f);
 		Assert.True(GameScene.Spawner.LanternEnabled);
+		GameScene.Stay(GameContstants.DEFAULT_ITEM_LIVE_TIME);
+		Assert.True(bonus != null);
 
 		int[] values = new int[3];
 		for (int i = 0; i < 3; i++)
