@@ -76,7 +76,7 @@ public class AirTunnelController : MonoBehaviour {
 		if(spawnElapsedTime > 0.2) {
 			spawnElapsedTime = 0;
 			
-			if(TrailCount <= MAX_TRAILS_COUNT) {
+			if(TrailCount < MAX_TRAILS_COUNT) {
 				TrailCount++;
 				
 				SpawnTrail();

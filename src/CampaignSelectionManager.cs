@@ -83,7 +83,7 @@ public class CampaignSelectionManager : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			if (Input.GetKey(KeyCode.Escape))
+			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				Application.LoadLevel(PortingHelper.GetLevelId("mode_selection"));
 			}

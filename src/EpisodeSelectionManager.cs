@@ -97,10 +97,9 @@ public class EpisodeSelectionManager : MonoBehaviour {
 	}
 	
 	private void Update() {
-		// The hardware back key is only handled on Android. GetKey is true on every frame the key
-		// stays held, not only on the first one.
+		// The hardware back key is only handled on Android, once on the frame it goes down.
 		if (Application.platform == RuntimePlatform.Android) {
-            if (Input.GetKey (KeyCode.Escape))
+            if (Input.GetKeyDown (KeyCode.Escape))
             {
                 this.GoBack();
             }

@@ -231,7 +231,7 @@ public class GameManager : MonoBehaviour, INinjaListener
 	{
 		if (PortingHelper.isHD())
 		{
-			this.paddle = (UnityEngine.Object.Instantiate(this.paddleNormal) as GameObject);
+			this.paddle = (UnityEngine.Object.Instantiate(this.paddleHD) as GameObject);
 		}
 		else
 		{
@@ -902,6 +902,7 @@ public class GameManager : MonoBehaviour, INinjaListener
 	{
 		this.levelEndManager.MoveAwayAndDestroy();
 		this.ResetGame();
+		this.levelIntroManager.MoveAwayAndDestroy();
 		this.levelReplayed = true;
 		this.PlayLevel(true);
 	}

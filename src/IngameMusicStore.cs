@@ -18,6 +18,9 @@ public class IngameMusicStore : MonoBehaviour {
         if (type == IngameSoundType.BEER) {
             return beer;
         }
+        if (type == IngameSoundType.COIN) {
+            return coin1;
+        }
         if (type == IngameSoundType.CLANK_0) {
             return clank0;
         }

@@ -46,7 +46,7 @@ public abstract class ItemInBubbleWithActionController : ItemInBubbleController
 				
 				DoItemActionOnHud();
 				
-				itemSprite.gameObject.transform.rotation = new Quaternion(0,0,0,0);
+				itemSprite.gameObject.transform.rotation = Quaternion.identity;
 			}
 			else
 			{

@@ -116,7 +116,6 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener
     private void SpawnCashItems(float deltaTime)
     {
         bronzeTime += deltaTime;
-        bronzeTime += deltaTime;
         silverTime += deltaTime;
         goldTime += deltaTime;
         diamondTime += deltaTime;
@@ -619,7 +618,7 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener
         if (platformTime > SpawnParams.SPAWN_PLAT)
         {
             platformTime = 0;
-            SpawnParams.SPAWN_PLAT = ItemSpawnManager.GetRandValue(SpawnParams.SPAWN_PLAT);
+            SpawnParams.SPAWN_PLAT = ItemSpawnManager.GetRandValue(SpawnParams.SPAWN_PLAT_DFLT);
 
             int brickPlatformNumber = UnityEngine.Random.Range(0, 30);
             if (brickPlatformNumber < 10)
@@ -1104,7 +1103,8 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener
     public GameObject extraPattern4;
     public GameObject extraPattern5;
 
-    static float DEFAULT_SPAWN_DELAY = 0.25f;
+    static float BASE_SPAWN_DELAY = 0.25f;
+    static float DEFAULT_SPAWN_DELAY = BASE_SPAWN_DELAY;
 
     public static void InstantiateOnCenter(GameObject prefab)
     {
@@ -1210,7 +1210,7 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener
 
     IEnumerator GenerateItemsRandom(float count)
     {
-        DEFAULT_SPAWN_DELAY = DEFAULT_SPAWN_DELAY / (count / 2);
+        DEFAULT_SPAWN_DELAY = BASE_SPAWN_DELAY / (count / 2);
         if (GameManager.Level.AllItemsType == LevelDef.AllItems.RANDOM)
         {
             for (int i = 0; i < count; i++)
@@ -1282,7 +1282,7 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener
         float heightClusters = Mathf.Floor(((GScreen.height / 2f) + (GScreen.height / 6f)) / maxSpriteSize.y);
         float heightOffset = maxSpriteSize.y / 2f + ((GScreen.height * 5f) / 12f) - maxSpriteSize.y;
 
-        DEFAULT_SPAWN_DELAY = DEFAULT_SPAWN_DELAY / ((int)(widthClusters * heightClusters) / 2);
+        DEFAULT_SPAWN_DELAY = BASE_SPAWN_DELAY / ((int)(widthClusters * heightClusters) / 2);
         int typeIndex = 0;
         for (int w = 0; w < widthClusters; w++)
         {

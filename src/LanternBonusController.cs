@@ -30,7 +30,6 @@ public class LanternBonusController : ItemInBubbleWithActionController
     {
         if (!hudManager.isRegistered(ItemType.LANTERN))
         {
-            MusicManager.GetInstance().PlayIngameSound(ingameMusic.GetClip(IngameMusicStore.IngameSoundType.LANTERN), 1f);
             return true;
         }
         return false;

@@ -13,6 +13,8 @@ public class LanternButtonController : LanternLabelController {
 		private MainMenuManager menuManager;
 		
 	private MainMenuManager.ButtonType type;
+	private float restY;
+	private bool lifted;
 		
 		
 		// Use this for initialization
@@ -30,6 +32,7 @@ public class LanternButtonController : LanternLabelController {
 		button = GetComponent<tk2dButton>();
 		button.ButtonDownEvent += ButtonDown;
         button.ButtonUpEvent += ButtonUp;
+		MoveLantern();
 	
 	}
 	
@@ -59,9 +62,14 @@ public class LanternButtonController : LanternLabelController {
 			   
 			menuManager.SetPressed(type);
 		
-			// Stopping first removes the bob tween, so the lift is not mixed with it.
+			// Stopping first removes the bob tween, so the lift is not mixed with it. A tap while
+			// lifted or dropping lifts from where the first tap found the lantern.
+			if (!lifted) {
+				restY = transform.position.y;
+				lifted = true;
+			}
 			iTween.Stop(gameObject);
-			iTween.MoveTo(gameObject, iTween.Hash("y", transform.position.y + height / 10,
+			iTween.MoveTo(gameObject, iTween.Hash("y", restY + height / 10,
                                               "time", 0.2,
 		                                      "easetype", iTween.EaseType.easeInOutQuint,
 	     		                              "onComplete", "BounceLantern"));
@@ -70,13 +78,14 @@ public class LanternButtonController : LanternLabelController {
 	
 	
 	private void BounceLantern() {
-		iTween.MoveTo(gameObject, iTween.Hash(	"y",  transform.position.y - height / 10,
+		iTween.MoveTo(gameObject, iTween.Hash(	"y",  restY,
 													"time", 0.3 ,
 		                                             "easetype", iTween.EaseType.easeOutElastic,			                                             	"onComplete", "BounceLanternCompleted"));
 	}
 	
 	private void BounceLanternCompleted() {
 		
+		lifted = false;
 		if (menuManager.GetPressed().buttonType ==type) {
 			if (type == MainMenuManager.ButtonType.ABOUT) {
 				menuManager.GoToAbout();

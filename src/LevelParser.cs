@@ -203,7 +203,7 @@ public class LevelParser
 	}
 	private static float GetAttrValueAsFloat(XmlNode node, string attrKey, float defaultValue){
 		if(node.Attributes[attrKey] != null ){
-			return Convert.ToInt32(node.Attributes[attrKey].Value);
+			return Convert.ToSingle(node.Attributes[attrKey].Value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		return defaultValue;
 	}

@@ -62,7 +62,7 @@ public class LocaleManager {
     }
 
     public static void SetText(tk2dTextMesh textMesh, String id, bool commit){
-        SetText(textMesh, id, true, 0.0f);
+        SetText(textMesh, id, commit, 0.0f);
     }
     
     public static void SetText(tk2dTextMesh textMesh, String id, bool commit, float fontScale){

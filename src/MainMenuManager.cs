@@ -189,7 +189,7 @@ public class MainMenuManager : MonoBehaviour {
 	{
 		if (Application.platform == RuntimePlatform.Android)
         {
-            if (Input.GetKey(KeyCode.Escape)) {
+            if (Input.GetKeyDown(KeyCode.Escape)) {
                 if (currentScreen == MenuScreen.MAIN)
 				{
 					ExitGame();

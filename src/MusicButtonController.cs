@@ -5,6 +5,7 @@ public class MusicButtonController : MonoBehaviour {
 	private tk2dButton button;
 	
 	void Start () {
+		button = GetComponent<tk2dButton>();
 		button.ButtonDownEvent += this.ButtonDown;
 	}
 	

@@ -13,6 +13,10 @@ public class MusicManager : MonoBehaviour {
     }
     
     void Awake () {
+        if (instance != null && instance != this) {
+            Destroy(this.gameObject);
+            return;
+        }
         DontDestroyOnLoad(this.gameObject);
         instance = this;
         this.audioSource = GetComponent<AudioSource>();

@@ -49,6 +49,7 @@ public class NinjaManager : MonoBehaviour {
 	
 	public bool noMaterial = false;
 	private float currentScale;
+	private bool swelling;
 	
 	
 	public bool Alive {
@@ -249,12 +250,20 @@ public class NinjaManager : MonoBehaviour {
 	}
 	
 	private void Swell() {
-		currentScale = this.gameObject.transform.localScale.x;
+		//a tap while swelling keeps the scale the swell started from, so rapid taps don't grow the ninja
+		if (!swelling) {
+			currentScale = this.gameObject.transform.localScale.x;
+			swelling = true;
+		}
 		iTween.ScaleTo(this.gameObject, iTween.Hash("x", currentScale + currentScale * 0.25f, "y", currentScale + currentScale * 0.25f, "z", currentScale + currentScale * 0.25f, "time", 0.1, "onComplete", "SwellDone"));
 	}
 	
 	private void SwellDone() {
-		iTween.ScaleTo(this.gameObject, iTween.Hash("x", currentScale, "y", currentScale, "z", currentScale, "time", 0.1));
+		iTween.ScaleTo(this.gameObject, iTween.Hash("x", currentScale, "y", currentScale, "z", currentScale, "time", 0.1, "onComplete", "SwellOver"));
+	}
+	
+	private void SwellOver() {
+		swelling = false;
 	}
 	
 	// touch handler

@@ -351,7 +351,7 @@ public class PersistentManager
         Debug.Log("[AFTER] CHARTBOOST APPEAR -> " + showChartboostTimes + "| RESULT: " + showChartboost);
 
 
-        return true;
+        return showChartboost;
     }
 	
 	public static int GetEpisodeLevelLocks(GameUtils.EpisodeType episodeType)

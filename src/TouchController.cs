@@ -29,7 +29,14 @@ public class TouchController : MonoBehaviour
 	
 	void Update()
 	{
-		MouseControl();
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			TouchControl();
+		}
+		else
+		{
+			MouseControl();
+		}
 	}
 	
 	private void TouchControl()
@@ -44,7 +51,7 @@ public class TouchController : MonoBehaviour
 				TouchObject tObj = new TouchObject();
 				
 				tObj.touch = touch;
-				tObj.position = Input.mousePosition;
+				tObj.position = touch.position;
 				tObj.phase = touch.phase;
 				
 				Touched(tObj);
@@ -53,7 +60,7 @@ public class TouchController : MonoBehaviour
 		
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			if (Input.GetKey(KeyCode.Escape))
+			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				gameManager.PauseGame();
 			}

@@ -126,11 +126,10 @@ public class TutorialController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// On Android the back key arrives as Escape; GetKey is true on every frame it is held, not
-	/// just the first.
+	/// On Android the back key arrives as Escape; it goes back once, on the frame it goes down.
 	/// </summary>
 	void Update() {
-		if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape)) {
+		if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape)) {
 			GoBack();
 		}
 	}

@@ -134,11 +134,11 @@ namespace UnityEngine
 		public Vector2 position;
 	}
 
-	/// <summary>Set by the host before it steps a frame; a button's down and up last that one frame.</summary>
+	/// <summary>Set by the host before it steps a frame; a button's down and up, and a key's down, last that one frame.</summary>
 	public class Input
 	{
 		static readonly HashSet<string> down = new HashSet<string>(), up = new HashSet<string>();
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition;
 		public static Vector3 acceleration;
@@ -147,19 +147,21 @@ namespace UnityEngine
 		public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
 		public static bool GetButtonUp(string buttonName) { return up.Contains(buttonName); }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
 		public static void PressButton(string buttonName) { down.Add(buttonName); }
 		public static void ReleaseButton(string buttonName) { up.Add(buttonName); }
 
 		public static void SetKey(KeyCode key, bool pressed)
 		{
-			if (pressed) keys.Add(key); else keys.Remove(key);
+			if (pressed && keys.Add(key)) keysDown.Add(key); else if (!pressed) keys.Remove(key);
 		}
 
 		internal static void EndFrame()
 		{
 			down.Clear();
 			up.Clear();
+			keysDown.Clear();
 		}
 
 		internal static void Reset()

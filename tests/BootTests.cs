@@ -29,5 +29,12 @@ public class BootTests
 		Assert.Equal(2, PlayerPrefs.GetInt("game_count", 0));
 		Assert.True(PersistentManager.ENDLESS_VILLAGE_UNLOCKED);
 		Assert.True(PersistentManager.ENDLESS_FORREST_UNLOCKED);
+
+		// The boot scene loaded again keeps the one music manager it made first.
+		MusicManager music = MusicManager.GetInstance();
+		Application.sceneLoader = name => Program.BuildBootScene();
+		Application.LoadLevel("boot");
+		Engine.Step(Scenes.Frame);
+		Assert.Same(music, MusicManager.GetInstance());
 	}
 }

@@ -25,6 +25,7 @@ public class GameTests
 	{
 		GameObject ninja = StartEndless();
 		Assert.Equal(3, GameScene.Hud.Lifes);
+		float scale = ninja.transform.localScale.x;
 
 		GameScene.Hold(ninja, GameScene.Spot);
 		float gravity = Physics.gravity.y, force = GameContstants.FORCE_VALUE_;
@@ -33,6 +34,13 @@ public class GameTests
 		Assert.True(ninja.rigidbody.velocity.x < 0f);
 		Assert.Equal(gravity - GameContstants.GRAVITY_INCREMENT_VALUE, Physics.gravity.y);
 		Assert.Equal(force + GameContstants.FORCE_INCREMENT_VALUE, GameContstants.FORCE_VALUE_);
+		for (int tap = 0; tap < 3; tap++)
+		{
+			GameScene.Hold(ninja, GameScene.Spot);
+			Scenes.Tap(GameScene.Spot);
+		}
+		GameScene.Stay(0.5f);
+		Assert.Equal(scale, ninja.transform.localScale.x);
 
 		GameObject coin = null;
 		Assert.True(Scenes.StepUntil(() => { GameScene.Hold(ninja, GameScene.Spot); coin = GameObject.FindWithTag("attractive"); return coin != null; }, 10f));

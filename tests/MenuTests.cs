@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -36,7 +37,7 @@ public class MenuTests
 		GameObject options = new GameObject("options_menu");
 		foreach (string name in new[] { "options_label", "music_option", "sound_option" }) Scenes.Child(options, name);
 		GameObject optionButtons = Scenes.Child(options, "options_buttons");
-		Scenes.Button(optionButtons, "btn_music_on", camera, "SetMusicOff", 0f, 400f);
+		Scenes.Button(optionButtons, "btn_music_on", camera, "SetMusicOff", 0f, 400f).AddComponent<MusicButtonController>();
 		Scenes.Button(optionButtons, "btn_music_off", camera, "SetMusicOn", 0f, 400f);
 		Scenes.Button(optionButtons, "btn_sound_on", camera, "SetSoundOff", 0f, 300f);
 		Scenes.Button(optionButtons, "btn_sound_off", camera, "SetSoundOn", 0f, 300f);
@@ -110,6 +111,9 @@ public class MenuTests
 		Assert.Equal(0f, camera.transform.position.x, 1);
 
 		Assert.Contains("Application.Quit", Scenes.Logged(() => Scenes.TapAt(At("btn_exit"))));
+		Input.SetKey(KeyCode.Escape, true);
+		Assert.Single(Regex.Matches(Scenes.Logged(() => Scenes.Step(0.1f)), "Application.Quit"));
+		Input.SetKey(KeyCode.Escape, false);
 
 		GameObject play = GameObject.Find("play_button");
 		float restY = play.transform.position.y, highest = restY;

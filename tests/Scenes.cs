@@ -33,14 +33,17 @@ static class Scenes
 		return done();
 	}
 
-	/// <summary>"Fire1" down then up at a screen point, a frame each.</summary>
+	/// <summary>A touch at a screen point, and the "Fire1" down then up that the device makes of it, a frame each.</summary>
 	public static void Tap(Vector3 screenPoint)
 	{
 		Input.mousePosition = screenPoint;
+		Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = screenPoint } };
 		Input.PressButton("Fire1");
 		Engine.Step(Frame);
+		Input.touches = new[] { new Touch { phase = TouchPhase.Ended, position = screenPoint } };
 		Input.ReleaseButton("Fire1");
 		Engine.Step(Frame);
+		Input.touches = new Touch[0];
 	}
 
 	/// <summary>A tap on what stands at a world point, seen through main_camera.</summary>
