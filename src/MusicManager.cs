@@ -13,7 +13,7 @@ public class MusicManager : MonoBehaviour {
     }
     
     void Awake () {
-        if (instance != null && instance != this) {
+        if (instance != null) {
             Destroy(this.gameObject);
             return;
         }
