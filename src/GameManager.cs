@@ -160,9 +160,9 @@ public class GameManager : MonoBehaviour, INinjaListener
 		AdManager.HideAd(false);
 		GameManager.SetupEpisode();
 		this.LocalizeScene();
-		Transform transform = GameObject.Find("layer_1").transform;
-		transform.localPosition = new Vector3(GScreen.width / 2f, 0f, 300f);
-		PortingHelper.RescaleObjectForNormal(transform);
+		Transform layer = GameObject.Find("layer_1").transform;
+		layer.localPosition = new Vector3(GScreen.width / 2f, 0f, 300f);
+		PortingHelper.RescaleObjectForNormal(layer);
 		if (GameManager.Episode == GameUtils.EpisodeType.VILLAGE)
 		{
 			this.spikesTransform = GameObject.Find("village_spikes").transform;
@@ -270,49 +270,45 @@ public class GameManager : MonoBehaviour, INinjaListener
 	public void SpikesUp(float upTime, float delayTime)
 	{
 		Vector3 position = this.spikesTransform.position;
-		float num = 0f;
+		float upY = 0f;
 		if (GameManager.Episode == GameUtils.EpisodeType.VILLAGE)
 		{
-			float num2 = (float)((!PortingHelper.isHD()) ? -35 : 0);
-			num = ((!GameContstants.ADS_ENABLED) ? num2 : (num2 + AdManager.GetBannerHeight() * 1f / 5f));
+			float baseY = (!PortingHelper.isHD()) ? -35f : 0f;
+			upY = ((!GameContstants.ADS_ENABLED) ? baseY : (baseY + AdManager.GetBannerHeight() / 5f));
 		}
 		else if (GameManager.Episode == GameUtils.EpisodeType.FOREST)
 		{
-			num = (float)((!PortingHelper.isHD()) ? -35 : 0);
+			upY = (!PortingHelper.isHD()) ? -35f : 0f;
 		}
 		else if (GameManager.Episode == GameUtils.EpisodeType.VOLCANO)
 		{
-			num = (float)((!PortingHelper.isHD()) ? -35 : 0);
+			upY = (!PortingHelper.isHD()) ? -35f : 0f;
 		}
 		if (delayTime > 0f)
 		{
-			iTween.MoveTo(this.spikesTransform.gameObject, iTween.Hash(new object[]
-			{
+			iTween.MoveTo(this.spikesTransform.gameObject, iTween.Hash(
 				"x",
 				position.x,
 				"y",
-				num,
+				upY,
 				"z",
 				position.z,
 				"time",
 				upTime,
 				"delay",
-				delayTime
-			}));
+				delayTime));
 		}
 		else
 		{
-			iTween.MoveTo(this.spikesTransform.gameObject, iTween.Hash(new object[]
-			{
+			iTween.MoveTo(this.spikesTransform.gameObject, iTween.Hash(
 				"x",
 				position.x,
 				"y",
-				num,
+				upY,
 				"z",
 				position.z,
 				"time",
-				upTime
-			}));
+				upTime));
 		}
 	}
 
@@ -374,17 +370,17 @@ public class GameManager : MonoBehaviour, INinjaListener
 		this.hudManager.Lifes = GameContstants.INIT_LIFE_COUNT;
 		this.hudManager.ResetHud();
 		this.gameOverMenu.GetComponent<GameOverManager>().ResetGameOverMenu();
-		Vector3 localPosition = new Vector3((float)GScreen.width * 2f, (float)GScreen.height / 2f, 0f);
-		this.pauseMenu.transform.position = localPosition;
+		Vector3 offScreen = new Vector3(GScreen.width * 2f, GScreen.height / 2f, 0f);
+		this.pauseMenu.transform.position = offScreen;
 		this.pauseMenu.SetActiveRecursively(false);
-		this.gameOverMenu.transform.position = localPosition;
+		this.gameOverMenu.transform.position = offScreen;
 		this.gameOverMenu.SetActiveRecursively(false);
-		this.ratingMenu.transform.position = localPosition;
+		this.ratingMenu.transform.position = offScreen;
 		this.ratingMenu.SetActiveRecursively(false);
 		if (GameManager.GameType == GameManager.Type.TYPE_LEVEL)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.levelIntroMenuPrefab) as GameObject;
-			this.levelIntroManager = gameObject.GetComponent<LevelMenuManager>();
+			GameObject introMenu = UnityEngine.Object.Instantiate(this.levelIntroMenuPrefab) as GameObject;
+			this.levelIntroManager = introMenu.GetComponent<LevelMenuManager>();
 			this.levelIntroManager.LevelMenuType = LevelMenuManager.LevelMenu.INTRO;
 		}
 		if (GameManager.GameType == GameManager.Type.TYPE_LEVEL)
@@ -407,8 +403,8 @@ public class GameManager : MonoBehaviour, INinjaListener
 
 	public void ShowGravityLevelText()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.gravityLevelTextPrefab) as GameObject;
-		gameObject.GetComponent<GravityLevelTextController>().GravityLevel = this.GravityLevel;
+		GameObject gravityText = UnityEngine.Object.Instantiate(this.gravityLevelTextPrefab) as GameObject;
+		gravityText.GetComponent<GravityLevelTextController>().GravityLevel = this.GravityLevel;
 	}
 
 	public void GravityLevelTextShown()
@@ -424,26 +420,26 @@ public class GameManager : MonoBehaviour, INinjaListener
 			}
 			if (GameManager.GameType == GameManager.Type.TYPE_LEVEL && !this.levelReplayed)
 			{
-				GameObject gameObject = null;
+				GameObject tipMenu = null;
 				if (GameManager.Level.LevelNum == 1)
 				{
-					gameObject = (UnityEngine.Object.Instantiate(this.tipMenuPrefab) as GameObject);
-					this.tipMenuController = gameObject.GetComponent<TipMenuController>();
+					tipMenu = (UnityEngine.Object.Instantiate(this.tipMenuPrefab) as GameObject);
+					this.tipMenuController = tipMenu.GetComponent<TipMenuController>();
 					this.tipMenuController.TipType = TipMenuController.Tip.TOUCH;
 				}
 				else if (GameManager.Level.LevelNum == 4)
 				{
-					gameObject = (UnityEngine.Object.Instantiate(this.tipMenuPrefab) as GameObject);
-					this.tipMenuController = gameObject.GetComponent<TipMenuController>();
+					tipMenu = (UnityEngine.Object.Instantiate(this.tipMenuPrefab) as GameObject);
+					this.tipMenuController = tipMenu.GetComponent<TipMenuController>();
 					this.tipMenuController.TipType = TipMenuController.Tip.SPIKES;
 				}
 				else if (GameManager.Level.LevelNum == 2)
 				{
-					gameObject = (UnityEngine.Object.Instantiate(this.tipMenuPrefab) as GameObject);
-					this.tipMenuController = gameObject.GetComponent<TipMenuController>();
+					tipMenu = (UnityEngine.Object.Instantiate(this.tipMenuPrefab) as GameObject);
+					this.tipMenuController = tipMenu.GetComponent<TipMenuController>();
 					this.tipMenuController.TipType = TipMenuController.Tip.PADDLE;
 				}
-				if (gameObject != null)
+				if (tipMenu != null)
 				{
 					this.tipMenuController.Show();
 				}
@@ -489,20 +485,19 @@ public class GameManager : MonoBehaviour, INinjaListener
 	{
 		yield return new WaitForSeconds(delay);
 		GameObject go = UnityEngine.Object.Instantiate(this.ninjaPrefab) as GameObject;
-		foreach (INinjaListener current in this.ninjaListeners)
+		foreach (INinjaListener listener in this.ninjaListeners)
 		{
-			current.NinjaSpawned();
+			listener.NinjaSpawned();
 		}
 		this.ninjaManager = go.GetComponent<NinjaManager>();
-		yield break;
 	}
 
 	public void NinjaHit()
 	{
 		this.hudManager.Lifes--;
-		foreach (INinjaListener current in this.ninjaListeners)
+		foreach (INinjaListener listener in this.ninjaListeners)
 		{
-			current.NinjaHit();
+			listener.NinjaHit();
 		}
 	}
 
@@ -512,27 +507,26 @@ public class GameManager : MonoBehaviour, INinjaListener
 		{
 			this.hudManager.Lifes--;
 		}
-		foreach (INinjaListener current in this.ninjaListeners)
+		foreach (INinjaListener listener in this.ninjaListeners)
 		{
-			current.NinjaImpaled();
+			listener.NinjaImpaled();
 		}
 	}
 
 	public void NinjaDestroyed()
 	{
-		foreach (INinjaListener current in this.ninjaListeners)
+		foreach (INinjaListener listener in this.ninjaListeners)
 		{
-			if (current != null)
+			if (listener != null)
 			{
-				current.NinjaDestroyed();
+				listener.NinjaDestroyed();
 			}
 		}
 		if (GameManager.GameType == GameManager.Type.TYPE_ENDLESS)
 		{
 			if (this.hudManager.Lifes > 0)
 			{
-				bool flag = PersistentManager.ShowRateMenu();
-				if (flag)
+				if (PersistentManager.ShowRateMenu())
 				{
 					this.ShowRatingMenu();
 				}
@@ -559,24 +553,24 @@ public class GameManager : MonoBehaviour, INinjaListener
 
 	private void Update()
 	{
-		float num;
+		float initialGravity;
 		if (GameManager.Episode == GameUtils.EpisodeType.VILLAGE)
 		{
-			num = GameContstants.INITIAL_GRAVITY_VALUE_VILLAGE;
+			initialGravity = GameContstants.INITIAL_GRAVITY_VALUE_VILLAGE;
 		}
 		else if (GameManager.Episode == GameUtils.EpisodeType.FOREST)
 		{
-			num = GameContstants.INITIAL_GRAVITY_VALUE_FOREST;
+			initialGravity = GameContstants.INITIAL_GRAVITY_VALUE_FOREST;
 		}
 		else if (GameManager.Episode == GameUtils.EpisodeType.VOLCANO)
 		{
-			num = GameContstants.INITIAL_GRAVITY_VALUE_VOLCANO;
+			initialGravity = GameContstants.INITIAL_GRAVITY_VALUE_VOLCANO;
 		}
 		else
 		{
-			num = GameContstants.INITIAL_GRAVITY_VALUE_FOREST;
+			initialGravity = GameContstants.INITIAL_GRAVITY_VALUE_FOREST;
 		}
-		if (Physics.gravity.y < num)
+		if (Physics.gravity.y < initialGravity)
 		{
 			if (Physics.gravity.y % GameContstants.GRAVITY_NEXT_TRESHOLD == 0f)
 			{
@@ -619,10 +613,7 @@ public class GameManager : MonoBehaviour, INinjaListener
 	public void UpdateGravityAndForce()
 	{
 		Vector3 gravity = Physics.gravity;
-		float num = Physics.gravity.y;
-		num -= GameContstants.GRAVITY_INCREMENT_VALUE;
-		Vector3 gravity2 = new Vector3(gravity.x, num, gravity.z);
-		Physics.gravity = gravity2;
+		Physics.gravity = new Vector3(gravity.x, gravity.y - GameContstants.GRAVITY_INCREMENT_VALUE, gravity.z);
 		this.currentForce = this.ninjaManager.UpdateForce();
 	}
 
@@ -635,20 +626,18 @@ public class GameManager : MonoBehaviour, INinjaListener
 	{
 		this.EnablePauseButton(false);
 		this.pauseMenu.SetActiveRecursively(true);
-		Vector3 vector = new Vector3((float)GScreen.width / 2f, (float)GScreen.height / 2f, 0f);
-		iTween.MoveTo(this.pauseMenu, iTween.Hash(new object[]
-		{
+		Vector3 center = new Vector3(GScreen.width / 2f, GScreen.height / 2f, 0f);
+		iTween.MoveTo(this.pauseMenu, iTween.Hash(
 			"x",
-			vector.x,
+			center.x,
 			"y",
-			vector.y,
+			center.y,
 			"z",
-			vector.z,
+			center.z,
 			"time",
 			0.5f,
 			"ignoretimescale",
-			true
-		}));
+			true));
 		Time.timeScale = 0f;
 		Time.fixedDeltaTime = 0f;
 		ChartboostManager.ShowInterstial("gamepause");
@@ -656,10 +645,9 @@ public class GameManager : MonoBehaviour, INinjaListener
 
 	public void ResumeGame()
 	{
-		iTween.MoveTo(this.pauseMenu, iTween.Hash(new object[]
-		{
+		iTween.MoveTo(this.pauseMenu, iTween.Hash(
 			"x",
-			(float)GScreen.width * 2f,
+			GScreen.width * 2f,
 			"ignoretimescale",
 			true,
 			"time",
@@ -667,8 +655,7 @@ public class GameManager : MonoBehaviour, INinjaListener
 			"oncompletetarget",
 			base.gameObject,
 			"oncomplete",
-			"PauseMenuOut"
-		}));
+			"PauseMenuOut"));
 	}
 
 	private void PauseMenuOut()
@@ -708,22 +695,20 @@ public class GameManager : MonoBehaviour, INinjaListener
 		this.EnablePauseButton(false);
 		this.gameOverMenu.SetActiveRecursively(true);
 		this.gameOverMenu.GetComponent<GameOverManager>().SetupHighs();
-		Vector3 vector = new Vector3((float)GScreen.width / 2f, (float)GScreen.height / 2f, 0f);
-		iTween.MoveTo(this.gameOverMenu, iTween.Hash(new object[]
-		{
+		Vector3 center = new Vector3(GScreen.width / 2f, GScreen.height / 2f, 0f);
+		iTween.MoveTo(this.gameOverMenu, iTween.Hash(
 			"x",
-			vector.x,
+			center.x,
 			"y",
-			vector.y,
+			center.y,
 			"z",
-			vector.z,
+			center.z,
 			"time",
 			0.5f,
 			"oncompletetarget",
 			base.gameObject,
 			"oncomplete",
-			"GameOverMenuIn"
-		}));
+			"GameOverMenuIn"));
 	}
 
 	private void ShowRatingMenu()
@@ -731,18 +716,16 @@ public class GameManager : MonoBehaviour, INinjaListener
 		this.EnablePauseButton(false);
 		this.ratingMenu.SetActiveRecursively(true);
 		GameUtils.FindChild(this.ratingMenu, "get_bonus_txt", false).active = false;
-		Vector3 vector = new Vector3((float)GScreen.width / 2f, (float)GScreen.height / 2f, 0f);
-		iTween.MoveTo(this.ratingMenu, iTween.Hash(new object[]
-		{
+		Vector3 center = new Vector3(GScreen.width / 2f, GScreen.height / 2f, 0f);
+		iTween.MoveTo(this.ratingMenu, iTween.Hash(
 			"x",
-			vector.x,
+			center.x,
 			"y",
-			vector.y,
+			center.y,
 			"z",
-			vector.z,
+			center.z,
 			"time",
-			0.5f
-		}));
+			0.5f));
 	}
 
 	public void GameOverMenuIn()
@@ -752,10 +735,9 @@ public class GameManager : MonoBehaviour, INinjaListener
 
 	public void Replay()
 	{
-		iTween.MoveTo(this.gameOverMenu, iTween.Hash(new object[]
-		{
+		iTween.MoveTo(this.gameOverMenu, iTween.Hash(
 			"x",
-			(float)GScreen.width * 2f,
+			GScreen.width * 2f,
 			"ignoretimescale",
 			true,
 			"time",
@@ -763,8 +745,7 @@ public class GameManager : MonoBehaviour, INinjaListener
 			"oncompletetarget",
 			base.gameObject,
 			"oncomplete",
-			"GameOverMenuOut"
-		}));
+			"GameOverMenuOut"));
 	}
 
 	public void GameOverMenuOut()
@@ -909,8 +890,7 @@ public class GameManager : MonoBehaviour, INinjaListener
 
 	public void PlayNextLevel()
 	{
-		bool flag = PersistentManager.ShowRateMenu();
-		if (flag)
+		if (PersistentManager.ShowRateMenu())
 		{
 			this.levelEndManager.MoveAwayAndDestroy();
 			this.ShowRatingMenu();
@@ -956,24 +936,24 @@ public class GameManager : MonoBehaviour, INinjaListener
 
 	public void SavePointsAndGravity()
 	{
-		int num = this.hudManager.Points + this.hudManager.PointsToAppend;
+		int points = this.hudManager.Points + this.hudManager.PointsToAppend;
 		int gravityLevel = this.hudManager.GravityLevel;
 		if (GameManager.GameType == GameManager.Type.TYPE_ENDLESS)
 		{
 			if (GameManager.Episode == GameUtils.EpisodeType.VILLAGE)
 			{
-				PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_VILLAGE_BEST_SCORE_PARAM, (float)num, true);
-				PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_VILLAGE_BEST_GRAVITY_PARAM, (float)gravityLevel, true);
+				PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_VILLAGE_BEST_SCORE_PARAM, points, true);
+				PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_VILLAGE_BEST_GRAVITY_PARAM, gravityLevel, true);
 			}
 			if (GameManager.Episode == GameUtils.EpisodeType.FOREST)
 			{
-				PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_FORREST_BEST_SCORE_PARAM, (float)num, true);
-				PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_FORREST_BEST_GRAVITY_PARAM, (float)gravityLevel, true);
+				PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_FORREST_BEST_SCORE_PARAM, points, true);
+				PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_FORREST_BEST_GRAVITY_PARAM, gravityLevel, true);
 			}
 			if (GameManager.Episode == GameUtils.EpisodeType.VOLCANO)
 			{
-				PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_VOLCANO_BEST_SCORE_PARAM, (float)num, true);
-				PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_VOLCANO_BEST_GRAVITY_PARAM, (float)gravityLevel, true);
+				PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_VOLCANO_BEST_SCORE_PARAM, points, true);
+				PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_VOLCANO_BEST_GRAVITY_PARAM, gravityLevel, true);
 			}
 		}
 	}
@@ -1018,9 +998,9 @@ public class GameManager : MonoBehaviour, INinjaListener
 		if (GameManager.GameType == GameManager.Type.TYPE_ENDLESS)
 		{
 			base.StartCoroutine(this.SpawnNinja(0.5f));
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.comboTextPrefab, new Vector3((float)GScreen.width / 2f, (float)GScreen.height / 2f, 0f), Quaternion.identity) as GameObject;
-			gameObject.GetComponent<ComboTextController>().Points = 1000;
-			gameObject.GetComponent<ComboTextController>().ComboText = "^5!! MEGA BONUS !!";
+			GameObject comboText = UnityEngine.Object.Instantiate(this.comboTextPrefab, new Vector3(GScreen.width / 2f, GScreen.height / 2f, 0f), Quaternion.identity) as GameObject;
+			comboText.GetComponent<ComboTextController>().Points = 1000;
+			comboText.GetComponent<ComboTextController>().ComboText = "^5!! MEGA BONUS !!";
 			this.hudManager.PointsToAppend += 1000;
 		}
 		else
@@ -1045,10 +1025,9 @@ public class GameManager : MonoBehaviour, INinjaListener
 
 	private void RatingMenuGoOut()
 	{
-		iTween.MoveTo(this.ratingMenu, iTween.Hash(new object[]
-		{
+		iTween.MoveTo(this.ratingMenu, iTween.Hash(
 			"x",
-			(float)GScreen.width * 2f,
+			GScreen.width * 2f,
 			"ignoretimescale",
 			true,
 			"time",
@@ -1056,8 +1035,7 @@ public class GameManager : MonoBehaviour, INinjaListener
 			"oncompletetarget",
 			base.gameObject,
 			"oncomplete",
-			"RatingMenuOut"
-		}));
+			"RatingMenuOut"));
 	}
 
 	public void RatingMenuOut()
@@ -1079,13 +1057,13 @@ public class GameManager : MonoBehaviour, INinjaListener
 		this.levelEndMenuShown = true;
 		this.hudManager.GameOver = true;
 		this.ninjaManager.DestroyNinja();
-		foreach (INinjaListener current in this.ninjaListeners)
+		foreach (INinjaListener listener in this.ninjaListeners)
 		{
-			current.NinjaImpaled();
+			listener.NinjaImpaled();
 		}
 		this.EnablePauseButton(false);
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.levelEndMenuPrefab) as GameObject;
-		this.levelEndManager = gameObject.GetComponent<LevelMenuManager>();
+		GameObject endMenu = UnityEngine.Object.Instantiate(this.levelEndMenuPrefab) as GameObject;
+		this.levelEndManager = endMenu.GetComponent<LevelMenuManager>();
 		this.levelEndManager.LevelMenuType = LevelMenuManager.LevelMenu.OUTRO;
 		this.levelEndManager.Success = success;
 		if (!success)
@@ -1111,7 +1089,6 @@ public class GameManager : MonoBehaviour, INinjaListener
 	{
 		yield return new WaitForSeconds(0.2f);
 		ChartboostManager.ShowInterstial("gamegift");
-		yield break;
 	}
 
 	public void TimeIsUp()
@@ -1165,13 +1142,7 @@ public class GameManager : MonoBehaviour, INinjaListener
 			GameManager.Level.ValuesCollected++;
 			if (GameManager.Level.ValuesCollected >= GameManager.Level.FanActivationsNum)
 			{
-				Debug.Log(string.Concat(new object[]
-				{
-					"!!! GAME OVER !!! - ALL VALUES COLLECTED : ",
-					GameManager.Level.ValuesCollected,
-					"/",
-					GameManager.Level.ValuesToCollect
-				}));
+				Debug.Log("!!! GAME OVER !!! - ALL VALUES COLLECTED : " + GameManager.Level.ValuesCollected + "/" + GameManager.Level.ValuesToCollect);
 				this.ShowEndLevelMenu(true);
 			}
 		}
@@ -1193,12 +1164,12 @@ public class GameManager : MonoBehaviour, INinjaListener
 		{
 			return;
 		}
-		bool flag = PortingHelper.isHD();
-		LocaleManager.SetTextForChild("pause_menu", "pause_text", "game_paused", true, (!flag) ? 0.7f : 1f);
-		GameObject gameObject = GameObject.Find("rating_menu");
-		LocaleManager.SetTextForChild(gameObject, "rate_us_text", "rate_us_text", true, (!flag) ? 0.7f : 0.8f);
-		LocaleManager.SetTextForChild(gameObject, "get_bonus_txt", "get_bonus_txt", true, (!flag) ? 0.4f : 0.6f);
-		LocaleManager.SetTextForChild(gameObject, "rate_txt", "rate_txt", true, (!flag) ? 0.5f : 0.7f);
-		LocaleManager.SetTextForChild(gameObject, "later_txt", "later_txt", true, (!flag) ? 0.5f : 0.7f);
+		bool isHD = PortingHelper.isHD();
+		LocaleManager.SetTextForChild("pause_menu", "pause_text", "game_paused", true, (!isHD) ? 0.7f : 1f);
+		GameObject ratingMenu = GameObject.Find("rating_menu");
+		LocaleManager.SetTextForChild(ratingMenu, "rate_us_text", "rate_us_text", true, (!isHD) ? 0.7f : 0.8f);
+		LocaleManager.SetTextForChild(ratingMenu, "get_bonus_txt", "get_bonus_txt", true, (!isHD) ? 0.4f : 0.6f);
+		LocaleManager.SetTextForChild(ratingMenu, "rate_txt", "rate_txt", true, (!isHD) ? 0.5f : 0.7f);
+		LocaleManager.SetTextForChild(ratingMenu, "later_txt", "later_txt", true, (!isHD) ? 0.5f : 0.7f);
 	}
 }
