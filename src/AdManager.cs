@@ -9,8 +9,8 @@ public class AdManager : MonoBehaviour
 		GameContstants.ADS_ENABLED = PersistentManager.GetAdEnabled ();
 		// If an object named ad_manager is found, this object is destroyed; otherwise Start keeps
 		// it across scene loads.
-		GameObject e = GameObject.Find ("ad_manager");
-		if (e != null)
+		GameObject existing = GameObject.Find ("ad_manager");
+		if (existing != null)
 			Destroy (this.gameObject);
 	}
 

@@ -30,7 +30,7 @@ public class EpisodeSelectionManager : MonoBehaviour {
 		LocalizeObject();
 		
 		Transform background = GameObject.Find ("background").transform;
-		background.localPosition = new Vector3((float)GScreen.width / 2, (float)GScreen.height / 2, 100);
+		background.localPosition = new Vector3(GScreen.width / 2, GScreen.height / 2, 100);
 		PortingHelper.RescaleObjectForNormal(background);
 		
 		Vector3 rightArrowPos = PortingHelper.GetRightArrowPos();
@@ -63,7 +63,7 @@ public class EpisodeSelectionManager : MonoBehaviour {
 		// For screen width w, the page roots sit at x = w/2, 3w/2 and 5w/2, one width apart,
 		// matching the camera targets 0, w and 2w in MoveCamera. With w = 480 the roots are at
 		// 240, 720 and 1200, and the camera moves to 0, 480 and 960.
-		GameObject.Find ("village").transform.localPosition = new Vector3((float) GScreen.width / 2, 0, 0);
+		GameObject.Find ("village").transform.localPosition = new Vector3(GScreen.width / 2, 0, 0);
 		GameObject.Find ("village_lantern").transform.localPosition = lanternPos;
 		GameObject.Find ("village_episode_image").transform.localPosition = imagePos;
 		// Village is the first page, so it gets only a right arrow. Volcano, the last page, gets
@@ -73,7 +73,7 @@ public class EpisodeSelectionManager : MonoBehaviour {
 		
 		
 		
-		GameObject.Find ("forrest").transform.localPosition = new Vector3((float) GScreen.width + (float) GScreen.width / 2, 0, 0);
+		GameObject.Find ("forrest").transform.localPosition = new Vector3(GScreen.width + GScreen.width / 2, 0, 0);
 		GameObject.Find ("forrest_lantern").transform.localPosition = lanternPos;
 		GameObject.Find ("forrest_episode_image").transform.localPosition = imagePos;
 		GameObject.Find ("forrest_right_arrow").transform.localPosition = rightArrowPos;
@@ -81,7 +81,7 @@ public class EpisodeSelectionManager : MonoBehaviour {
 		GameObject.Find ("forrest_score_box").transform.localPosition = scorePos;
 
 
-		GameObject.Find ("volcano").transform.localPosition = new Vector3((float) 2 * GScreen.width + (float) GScreen.width / 2, 0, 0);
+		GameObject.Find ("volcano").transform.localPosition = new Vector3(2 * GScreen.width + GScreen.width / 2, 0, 0);
 		GameObject.Find ("volcano_lantern").transform.localPosition = lanternPos;
 		GameObject.Find ("volcano_episode_image").transform.localPosition = imagePos;
 		GameObject.Find ("volcano_left_arrow").transform.localPosition = leftArrowPos;

@@ -201,24 +201,24 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener
         {
             if (PointsToAppend > 0)
             {
-                int num = 1;
-                PointsToAppend = PointsToAppend - num;
-                Points += num;
+                int step = 1;
+                PointsToAppend = PointsToAppend - step;
+                Points += step;
                 pointsValueText.text = Points + string.Empty;
                 pointsValueText.Commit();
                 HudManager.STATIC_POINTS = Points;
-                ItemSpawnManager.ONE_LIFE_POINTS += num;
+                ItemSpawnManager.ONE_LIFE_POINTS += step;
             }
         }
         else if (PointsToAppend > 0)
         {
-            int num = PointsToAppend;
+            int remaining = PointsToAppend;
             PointsToAppend = 0;
-            Points += num;
+            Points += remaining;
             pointsValueText.text = Points + string.Empty;
             pointsValueText.Commit();
             HudManager.STATIC_POINTS = Points;
-            ItemSpawnManager.ONE_LIFE_POINTS += num;
+            ItemSpawnManager.ONE_LIFE_POINTS += remaining;
         }
 
         

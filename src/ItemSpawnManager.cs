@@ -1015,7 +1015,7 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener
 
     private void CreateLantern(Vector3 position, int lanternValue)
     {
-        Vector3 v3 = new Vector3(position.x, position.y, 130f);
+        Vector3 v3 = new Vector3(position.x, position.y, GameContstants.SPAWN_ITEM_Z);
         GameObject obj = Instantiate(lanternPrefab, v3, Quaternion.identity) as GameObject;
         obj.GetComponent<LanternController>().LanternValue = lanternValue;
         AddItem(obj);

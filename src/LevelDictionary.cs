@@ -16,27 +16,25 @@ public class LevelDictionary
 	
 	public static Level GetLevel(int LevelNum, GameUtils.EpisodeType episodeType)
 	{
-		int num = 1;
+		int globalLevelNum = 1;
 		if(episodeType == GameUtils.EpisodeType.VILLAGE){
-			num = LevelNum;
+			globalLevelNum = LevelNum;
 		}
 		else if(episodeType == GameUtils.EpisodeType.FOREST){
-			num = LevelNum+20;
+			globalLevelNum = LevelNum+20;
 		}
 		else if(episodeType == GameUtils.EpisodeType.VOLCANO){
-			num = LevelNum+40;
+			globalLevelNum = LevelNum+40;
 		}
 		
-		return levels[num];
+		return levels[globalLevelNum];
 	}
 	
 	public static Level GetNextLevel(int currentLevelNum, GameUtils.EpisodeType episodeType)
 	{	
 		Debug.Log("[GetNextLevel]  currentLevelNum -> "+currentLevelNum);
-		int num = 1;
 		currentLevelNum++;
-		num = currentLevelNum;
-		Debug.Log("[GetNextLevel]  num -> "+num);
-		return levels[num];
+		Debug.Log("[GetNextLevel]  num -> "+currentLevelNum);
+		return levels[currentLevelNum];
 	}
 }

@@ -664,11 +664,11 @@ public class LevelMenuManager : MonoBehaviour
     /// </summary>
     public void RemoveNextButton()
     {
-        GameObject go1 = GameUtils.FindChild(this.gameObject, "btn_next_level_play", false);
-        GameObject go2 = GameUtils.FindChild(this.gameObject, "btn_level_replay", false);
+        GameObject nextButton = GameUtils.FindChild(this.gameObject, "btn_next_level_play", false);
+        GameObject replayButton = GameUtils.FindChild(this.gameObject, "btn_level_replay", false);
 
-        go2.transform.position = go1.transform.position;
-        Destroy(go1);
+        replayButton.transform.position = nextButton.transform.position;
+        Destroy(nextButton);
     }
     /// <summary>
     /// Always sets the default "LEVEL" label first; the per-piece text replacements run only for a
