@@ -231,11 +231,11 @@ public class GameManager : MonoBehaviour, INinjaListener
 	{
 		if (PortingHelper.isHD())
 		{
-			this.paddle = (UnityEngine.Object.Instantiate(this.paddleHD) as GameObject);
+			this.paddle = UnityEngine.Object.Instantiate(this.paddleHD) as GameObject;
 		}
 		else
 		{
-			this.paddle = (UnityEngine.Object.Instantiate(this.paddleNormal) as GameObject);
+			this.paddle = UnityEngine.Object.Instantiate(this.paddleNormal) as GameObject;
 		}
 		this.ninjaListeners.AddLast(this.paddle.GetComponent<PaddleController>());
 	}
@@ -423,19 +423,19 @@ public class GameManager : MonoBehaviour, INinjaListener
 				GameObject tipMenu = null;
 				if (GameManager.Level.LevelNum == 1)
 				{
-					tipMenu = (UnityEngine.Object.Instantiate(this.tipMenuPrefab) as GameObject);
+					tipMenu = UnityEngine.Object.Instantiate(this.tipMenuPrefab) as GameObject;
 					this.tipMenuController = tipMenu.GetComponent<TipMenuController>();
 					this.tipMenuController.TipType = TipMenuController.Tip.TOUCH;
 				}
 				else if (GameManager.Level.LevelNum == 4)
 				{
-					tipMenu = (UnityEngine.Object.Instantiate(this.tipMenuPrefab) as GameObject);
+					tipMenu = UnityEngine.Object.Instantiate(this.tipMenuPrefab) as GameObject;
 					this.tipMenuController = tipMenu.GetComponent<TipMenuController>();
 					this.tipMenuController.TipType = TipMenuController.Tip.SPIKES;
 				}
 				else if (GameManager.Level.LevelNum == 2)
 				{
-					tipMenu = (UnityEngine.Object.Instantiate(this.tipMenuPrefab) as GameObject);
+					tipMenu = UnityEngine.Object.Instantiate(this.tipMenuPrefab) as GameObject;
 					this.tipMenuController = tipMenu.GetComponent<TipMenuController>();
 					this.tipMenuController.TipType = TipMenuController.Tip.PADDLE;
 				}
